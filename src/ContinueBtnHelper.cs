@@ -1,0 +1,13 @@
+using AC;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ContinueBtnHelper : MonoBehaviour
+{
+    public Button btn; 
+    private void Awake()
+    {
+        // Checked once on Awake, so a save written later does not show the button.
+        btn.gameObject.SetActive( SavingManager.HaveSaves );
+    }
+}

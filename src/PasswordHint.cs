@@ -1,0 +1,20 @@
+using UnityEngine;
+using System.Linq;
+using UnityEngine.UI;
+using Button = AC.Button;
+
+public class PasswordHint : MonoBehaviour
+{
+	public Text[] hintViews;
+	public string[] vars;
+
+	public void Start()
+	{
+		for (int i = 0; i < hintViews.Length; i++)
+		{
+			// Each vars entry names the local variable shown in the hint with the same index; vars
+			// must be at least as long as hintViews.
+			hintViews[i].text = AC.KickStarter.localVariables.localVars.FirstOrDefault(e => e.label == vars[i]).val.ToString();
+		}
+	}
+}

@@ -1,0 +1,55 @@
+using System;
+using UnityEngine;
+
+public class TMExposureAction : AC.Action
+{
+    public float targetValue;
+    public float time = 1.0f;
+
+    public TMExposureAction()
+        : base()
+    {
+        this.isDisplayed = true;
+        category = AC.ActionCategory.Custom;
+        title = "Tonemapping Change";
+        description = "Change Exposure in tonemapping";
+    }
+
+    public override float Run()
+    {
+        // Every Tonemapping in the scene is driven to the same exposure over the same time.
+        Tonemapping[] dofs = UnityEngine.Object.FindObjectsOfType<Tonemapping>();
+        foreach (var dof in dofs)
+        {
+            SetupDOF(dof);
+        }
+
+        return 0.0f;
+    }
+
+    private void SetupDOF(Tonemapping dof)
+    {
+        // Read per component when the action runs, so each fade starts from that camera's current
+        // exposure.
+        float startexposure = dof.exposureAdjustment;
+
+        GoTween tween = new GoTween(dof, time, new GoTweenConfig()
+                                    .onUpdate(tween =>
+                                    {
+                                        // For example, fading 1.0 to 2.0 over 1 s reads 1.25 at
+                                        // 0.25 s.
+                                        float ratio = tween.totalElapsedTime / tween.totalDuration;
+
+                                        dof.exposureAdjustment = Mathf.Lerp(startexposure, targetValue, ratio);
+                                    }), tween =>
+                              {
+                                  // Writes the exact target at completion so the result does not
+                                  // depend on the last update's ratio.
+                                  dof.exposureAdjustment = targetValue;
+                                  Go.removeTween(tween);
+                              });
+
+        Go.addTween(tween);
+        tween.play();
+    }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// Swaps the game object for this dialog on win; starts hidden.
+/// </summary>
+public class WinDialog : MonoBehaviour {
+
+	public BasePuzzle gameLogic;
+	public GameObject gameObj;
+	// Use this for initialization
+	void Start () {
+		if (gameLogic is BasePuzzle) {
+			var l = gameLogic as PlateConnectDynamic;
+			l.onWin += @static => {
+				gameObj.SetActive(false);
+				gameObject.SetActive(true);
+
+			};
+		}
+		gameObject.SetActive(false);
+
+	}
+	
+}
