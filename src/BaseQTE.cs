@@ -133,7 +133,7 @@ public class BaseQTE : MonoBehaviour
         // The first press raises onFirstTrigger and every later press raises onTrigger. Both add
         // weightStep.
         bool pressed = Input.GetKeyDown(keyboardKey) || Input.GetKeyDown(keyboardAltKey) ||
-                       Input.GetKeyDown(gamepadKey) || Input.GetKeyDown(gamepadAltKey);
+                       Input.GetKeyDown((KeyCode)gamepadKey) || Input.GetKeyDown((KeyCode)gamepadAltKey);
 
         if (pressed)
         {

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public class ContinueBtnHelper : MonoBehaviour
 {
-    public Button btn; 
+    public UnityEngine.UI.Button btn; 
     private void Awake()
     {
         // Checked once on Awake, so a save written later does not show the button.

@@ -9,7 +9,7 @@ public class LoadGamesScreen : MonoBehaviour {
 	public Transform loadingGamesList;
 	public LoadingItem loadingItem;
 	public RawImage preview;
-	public Button applyButton;
+	public UnityEngine.UI.Button applyButton;
 
 	private LoadingItem last;
 
@@ -38,7 +38,7 @@ public class LoadGamesScreen : MonoBehaviour {
 			last = l;
 
 			ScreenController.SelectableMapItem selectable = new ScreenController.SelectableMapItem();
-			selectable.element = l.GetComponent<Button>();
+			selectable.element = l.GetComponent<UnityEngine.UI.Button>();
 			selectable.name = item.label;
 			// Links each row with its predecessor, so up and down navigation moves through the
 			// list in order.
@@ -58,7 +58,7 @@ public class LoadGamesScreen : MonoBehaviour {
 		// current item is left unchanged.
 		if (last)
 		{
-			controller.currentItem = controller.defaultItem = last.GetComponent<Button>();
+			controller.currentItem = controller.defaultItem = last.GetComponent<UnityEngine.UI.Button>();
 		}
 	}
 

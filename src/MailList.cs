@@ -79,7 +79,7 @@ public class MailList : MonoBehaviour
 			mv.Setup(mails[i]);
 			mv.list = this;
 			mv.transform.SetParent(this.content, false);
-			mv.GetComponent<Button>().onClick.AddListener(()=>{ TrashButton.SetActive(false); });
+			mv.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(()=>{ TrashButton.SetActive(false); });
 		}
 	}
 	[ContextMenu("ResetMail")]

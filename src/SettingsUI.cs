@@ -17,7 +17,7 @@ public class SettingsUI : MonoBehaviour
     public Slider sfxVolume;
     public Slider spetchVolume;
     public Slider gamepadSensifity;
-    public Button applybtn;
+    public UnityEngine.UI.Button applybtn;
 
     public GameObject control;
     public GameObject sound;

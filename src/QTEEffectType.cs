@@ -1,0 +1,6 @@
+// The BaseQTE event on which QTEEffectSpawner spawns its effect.
+public enum QTEEffectType
+{
+    Failed,
+    Trigger
+}

@@ -1,0 +1,6 @@
+// The input type for which ShowIfGamepad shows its element.
+public enum ShowControlType
+{
+    Gamepad,
+    Keyboard
+}

@@ -1,0 +1,29 @@
+// Stand-in for Unity's UnityEngine.LayerMask (bit mask of layers, converts to and from int).
+using System;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct LayerMask
+    {
+        private int m_Mask;
+
+        public int value
+        {
+            get { return m_Mask; }
+            set { m_Mask = value; }
+        }
+
+        public static implicit operator int(LayerMask mask)
+        {
+            return mask.m_Mask;
+        }
+
+        public static implicit operator LayerMask(int intVal)
+        {
+            LayerMask mask = new LayerMask();
+            mask.m_Mask = intVal;
+            return mask;
+        }
+    }
+}
