@@ -56,4 +56,21 @@ public class LabCodeTests : EngineTest
         Assert.True(pad.MainGroup.interactable);
         Assert.NotEqual("open", door.text);
     }
+
+    [Fact]
+    public void DeleteClearsAllThenTheRightCodePlaysWinSound()
+    {
+        Scene();
+        pad.WinSound = AudioClip.Create("win", 100, 1, 100, false);
+        pad.NumberButtonClick(7);
+        pad.NumberButtonClick(8);
+        Assert.Equal("**78", pad.PasswordText.text);
+        pad.DeleteButtonClick();
+        Assert.Equal("****", pad.PasswordText.text);
+        foreach (int d in new[] { 1, 2, 3, 4 })
+            pad.NumberButtonClick(d);
+        pad.EnterButtonClick();
+        Assert.Equal(new[] { pad.WinSound }, pad.GetComponent<AudioSource>().oneShotsPlayed);
+        Assert.Empty(Host.Errors);
+    }
 }
