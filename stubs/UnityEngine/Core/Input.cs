@@ -130,7 +130,7 @@ namespace UnityEngine
         public static float GetAxisRaw(string axisName)
         {
             float v = GetAxis(axisName);
-            return v > 0f ? 1f : v < 0f ? -1f : 0f;
+            return v;
         }
 
         public static bool anyKey
