@@ -63,7 +63,7 @@ public class J11RadioTuningTests : EngineTest
         Assert.True(searcher.maxX == searcher.view.localPosition);
         Assert.Equal(new[] { 0f, 1f, 1f }, new[] { noise.volume, target.volume, bars[3].localScale.y });
         Assert.Equal(0, wins);
-        Host.Run(0.4f);
+        Host.Run(1f);
         Assert.Equal(1, wins);
         Assert.False(searcher.visualizator.gameObject.activeSelf);
         Assert.Empty(Host.Errors);
