@@ -310,11 +310,11 @@ public class GameSettings : MonoBehaviour
     }
     public void PrevDisplay()
     {
-        // C# remainder keeps the sign, so 0 - 1 gives -1 and wraps to the last display; unlike
-        // NextDisplay this does not activate the display.
+        // C# remainder keeps the sign, so 0 - 1 gives -1 and wraps to the last display.
         int active = (activeDisplay - 1) % Display.displays.Length;
         if (active < 0)
             active = Display.displays.Length - 1;
+        Display.displays[active].Activate();
         activeDisplay = active;
     }
 }

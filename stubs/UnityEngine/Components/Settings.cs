@@ -176,6 +176,7 @@ namespace UnityEngine
         public static void Quit()
         {
             quitRequested = true;
+            PlayerPrefs.Save(); // Unity writes the preferences to disk on quit
         }
     }
 
