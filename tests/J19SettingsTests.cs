@@ -89,7 +89,7 @@ public class J19SettingsTests : EngineTest
         Host.Step();
         Assert.Equal(3, QualitySettings.GetQualityLevel());
         Assert.Equal(3, PlayerPrefs.GetInt("SettingsQuality"));
-        Assert.True(probs.LightProbs[0].renders >= 2);
+        Assert.Equal(3, probs.LightProbs[0].renders);
 
         ui.control.SetActive(true);
         screen.SetActive(false);
@@ -139,6 +139,7 @@ public class J19SettingsTests : EngineTest
         Assert.Equal(0, QualitySettings.GetQualityLevel());
         Assert.Equal(0, QualitySettings.vSyncCount);
         Assert.Equal(2.5f, ControlHelper.sensifity);
+        ControlHelper.sensifity = 1f; // a static of src, shared with other tests
         Assert.Equal(0.1f, Options.optionsData.musicVolume);
         Assert.Equal(0, Options.GetLanguage());
         Assert.False(cam.GetComponent<SSAOPro>().enabled);
