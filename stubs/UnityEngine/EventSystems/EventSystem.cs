@@ -69,6 +69,24 @@ namespace UnityEngine.EventSystems
 
     public class StandaloneInputModule : BaseInputModule
     {
+        public string horizontalAxis = "Horizontal", verticalAxis = "Vertical";
+        private Vector2 lastMove;
+
+        // A new push (or a turn) of the move axes moves the selection to the selected Selectable's neighbour (no repeat while held).
+        private void Update()
+        {
+            Vector2 move = new Vector2(Input.GetAxisRaw(horizontalAxis), Input.GetAxisRaw(verticalAxis));
+            bool fresh = move != Vector2.zero && Vector2.Dot(move, lastMove) <= 0f;
+            lastMove = move;
+            GameObject go = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
+            UI.Selectable s = fresh && go != null ? go.GetComponent<UI.Selectable>() : null;
+            if (s == null)
+                return;
+            UI.Selectable next = Mathf.Abs(move.x) > Mathf.Abs(move.y) ? (move.x < 0f ? s.FindSelectableOnLeft() : s.FindSelectableOnRight())
+                : (move.y < 0f ? s.FindSelectableOnDown() : s.FindSelectableOnUp());
+            if (next != null && next.IsActive())
+                next.Select();
+        }
     }
 
     public class EventSystem : UIBehaviour
