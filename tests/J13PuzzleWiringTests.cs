@@ -15,7 +15,7 @@ public class J13PuzzleWiringTests : EngineTest
     }
 
     [Fact]
-    public void StartActionPadWinExitAndLoseRunCutscenesAndSounds()
+    public void StartersPadWinExitAndLoseRunCutscenesAndSounds()
     {
         log = new GameObject("Log").AddComponent<Text>();
         new GameObject("AC").AddComponent<Options>();
@@ -53,8 +53,11 @@ public class J13PuzzleWiringTests : EngineTest
         Assert.Equal("exit", log.text);
         puzzle.Lose();
         Assert.Equal("lose", log.text);
-        Host.Run(0.1f);
+        new GameObject("Starter").AddComponent<PuzleStarter>().puzzle = puzzle;
+        Host.Run(0.96f);
         Assert.Equal(2, AudioSource.playedAtPoint.Count);
+        Host.Run(0.06f);
+        Assert.Equal("start", AudioSource.playedAtPoint[2].clip.name);
         Assert.Empty(Host.Errors);
     }
 }

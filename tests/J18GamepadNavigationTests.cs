@@ -52,13 +52,17 @@ public class J18GamepadNavigationTests : EngineTest
         helper.firstElement = b;
         back.onClick.AddListener(panel.Close);
         apply.onClick.AddListener(panel.Open);
+        UIScreen popup = Make<UIScreen>("Popup");
+        Button close = Make<Button>("Close");
+        close.onClick.AddListener(popup.Close);
+        s.AddComponent<JoystickBack>().btn = close;
         SelectableList list = Make<SelectableList>("List");
         list.controller = sc;
         list.onRightSelect = new CustomEventTriger { gameObject = panel.gameObject, methodName = "Close" };
         SelectableSlider sl = Make<SelectableSlider>("SliderSel");
         sl.slider = Make<Slider>("Slider");
         sl.slider.value = 0.5f;
-        sc.map = new[] { Map(a, null, list), Map(b, null, a), Map(list, a, sl), Map(sl, list) };
+        sc.map = new[] { Map(a, null, list), Map(b), Map(list, a, sl), Map(sl, list) };
         sc.defaultItem = a;
         sc.backBtn = back;
         sc.selectSound = AudioClip.Create("tick", 10, 1, 100, false);
@@ -95,7 +99,7 @@ public class J18GamepadNavigationTests : EngineTest
         Assert.Equal(b.gameObject, es.currentSelectedGameObject);
         Host.SetButton("Cancel", true);
         Host.Step();
-        Assert.False(panel.gameObject.activeSelf);
+        Assert.False(panel.gameObject.activeSelf || popup.gameObject.activeSelf);
         Assert.Equal(InputMethod.KeyboardOrController, ch.settingsManager.inputMethod);
         ch.input.activeConversation = talk;
         Host.SetKey(KeyCode.JoystickButton1, true);
