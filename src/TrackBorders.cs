@@ -53,7 +53,7 @@ public class TrackBorders : MonoBehaviour
 	{
 		float curPoint = spline.GetNearestPointTF(nearestPoint);
 		float distCur = spline.TFToDistance(curPoint);
-		return GetSplinePos(curPoint, distCur);
+		return GetSplinePos(0f, distCur);
 	}
 
 	public Vector3 GetSplinePos(float tf, float distance)
