@@ -59,8 +59,8 @@ public class EmissionCurveAnimation : MonoBehaviour {
                     direction *= -1;
                     break;
                 case AnimationLoopMode.Loop:
-                    // With duration 1, a timer of 1.05 becomes 0.05.
-                    if (duration > 0)
+                    // With duration 1, a timer of 1.05 becomes 0.05, and going backward -0.05 becomes 0.95.
+                    if (timer > 0)
                         timer -= duration;
                     else
                         timer += duration;

@@ -17,10 +17,11 @@ public class GamepadVibrationAction : AC.Action
     }
 
     /// <summary>
-    /// Returns 0, so the action completes at once. The motor and time fields are not read here.
+    /// Starts the vibration and returns 0, so the action completes at once.
     /// </summary>
     public override float Run()
     {
+        VibrationManager.DoVibration(time, leftMotor, rightMotor);
         return 0.0f;
     }
 }

@@ -20,8 +20,8 @@ public class LightIntensityCurve : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	    // Intensity is curve(t) scaled by maxValue. After duration, every frame sets curve(1)
-	    // instead.
+	    // Intensity is curve(t) scaled by maxValue. After duration, every frame holds curve(1)
+	    // scaled the same way.
 	    if (timer <= duration) {
             // The timer advances before sampling, so the first frame samples at deltaTime, not at
             // 0.
@@ -37,7 +37,7 @@ public class LightIntensityCurve : MonoBehaviour {
         }
         else {
             foreach (var l in lights) {
-                l.intensity = curve.Evaluate(1);;
+                l.intensity = curve.Evaluate(1) * maxValue;
             }
         }
         // Loop restarts from 0 and drops any overshoot.
