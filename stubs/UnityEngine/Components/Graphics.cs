@@ -73,8 +73,16 @@ namespace UnityEngine
 
     public static class DynamicGI
     {
+        internal static readonly System.Collections.Generic.Dictionary<Renderer, Color> emissive = new System.Collections.Generic.Dictionary<Renderer, Color>();
+
+        static DynamicGI()
+        {
+            Host.OnReset += emissive.Clear;
+        }
+
         public static void SetEmissive(Renderer renderer, Color color)
         {
+            emissive[renderer] = color;
         }
 
         public static void UpdateMaterials(Renderer renderer)
