@@ -59,7 +59,8 @@ public class EmissionCurveAnimation : MonoBehaviour {
                     direction *= -1;
                     break;
                 case AnimationLoopMode.Loop:
-                    // With duration 1, a timer of 1.05 becomes 0.05, and going backward -0.05 becomes 0.95.
+                    // With duration 1, a timer of 1.05 becomes 0.05, and going backward a timer of
+                    // -0.05 becomes 0.95.
                     if (timer > 0)
                         timer -= duration;
                     else
