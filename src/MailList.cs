@@ -88,11 +88,12 @@ public class MailList : MonoBehaviour
 		ResetMail();
 	}
 	/// <summary>
-	/// Removes only the saved copy; the list in memory is kept.
+	/// Removes the saved copy and the list in memory.
 	/// </summary>
 	public static void ResetMail()
 	{
 		PlayerPrefs.DeleteKey(MAIL_PREFS_KEY);
+		mails.Clear();
 	}
 	public void ClearMails()
 	{
