@@ -66,11 +66,11 @@ public class EmotionController : MonoBehaviour {
         emotionLock = true;
         if (current != null) {
             Debug.Log("Changing " + current.name + " to " + nextEmotion.name);
-            current.Play(false);
+            current.Play(true);
             while (current.isPlaying) yield return null;
         }
         current = nextEmotion;
-        current.Play(true);
+        current.Play(false);
         while (current.isPlaying) yield return null;
         emotionLock = false;
     }
@@ -84,6 +84,9 @@ public class EmotionController : MonoBehaviour {
             renderer.material.SetTexture("_EmissionMap", current.currentFrame);
             if (emotionQueue.Count > 0 && !emotionLock)
                 StartCoroutine(ChangeEmotion(emotionQueue.Dequeue()));
-        } else if (emotionQueue.Count > 0) current = emotionQueue.Dequeue();
+        } else if (emotionQueue.Count > 0) {
+            current = emotionQueue.Dequeue();
+            current.Play();
+        }
     }
 }
