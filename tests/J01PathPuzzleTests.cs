@@ -54,6 +54,7 @@ public class J01PathPuzzleTests : EngineTest
         Assert.Equal(new Vector2(100, 100), grid.GetComponent<GridLayoutGroup>().cellSize);
         Assert.True(Shown(0, 0) && Shown(1, 0) && !Shown(2, 0));
         Assert.True(puzzle.Aim.enabled);
+        Cell(2, 0).GetComponent<PathPuzzleGridElement>().OnClick(); // out of reach: not turned
         Host.SetAxis("Horizontal", 1);
         Host.Step();
         Host.SetAxis("Horizontal", 0);
