@@ -8,7 +8,7 @@ public class J03OrbitsPuzzleTests : EngineTest
     Transform tokens;
     Sprite full = new Sprite(), empty = new Sprite();
 
-    void Scene(int mistakes)
+    void Scene()
     {
         GameObject g = new GameObject("Orbits");
         g.SetActive(false);
@@ -34,7 +34,7 @@ public class J03OrbitsPuzzleTests : EngineTest
         puzzle.LineMoveDistance = 50;
         puzzle.LineSensitivity = 10;
         puzzle.StartingElements = 2;
-        puzzle.MaxMistakes = mistakes;
+        puzzle.MaxMistakes = 1;
         puzzle.AddRedElements = 1;
         puzzle.Orbits.Add(100);
         g.SetActive(true);
@@ -42,7 +42,7 @@ public class J03OrbitsPuzzleTests : EngineTest
         puzzle.StartPuzzle();
     }
 
-    // Green tokens at angle 0 sit on the line's path; others at 90 degrees, 100 above it.
+    // Turns the orbits: at 0 degrees a token lies on the line's path, at 90 it is 100 above it.
     void Place(float green, float red)
     {
         foreach (Transform e in tokens)
@@ -60,7 +60,7 @@ public class J03OrbitsPuzzleTests : EngineTest
     [Fact]
     public void GreenHitsLoseAPressRestartsAndRedHitsWin()
     {
-        Scene(1);
+        Scene();
         string result = "";
         puzzle.onLose += p => result += "lose ";
         puzzle.onWin += p => result += "win ";
