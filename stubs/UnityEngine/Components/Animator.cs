@@ -112,26 +112,6 @@ namespace UnityEngine
             return Get<bool>(name);
         }
 
-        public void SetInteger(string name, int value)
-        {
-            parameters[name] = value;
-        }
-
-        public int GetInteger(string name)
-        {
-            return Get<int>(name);
-        }
-
-        public void SetTrigger(string name)
-        {
-            parameters[name] = true;
-        }
-
-        public void ResetTrigger(string name)
-        {
-            parameters[name] = false;
-        }
-
         public bool IsInTransition(int layerIndex)
         {
             return false;

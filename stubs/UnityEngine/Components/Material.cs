@@ -47,23 +47,6 @@ namespace UnityEngine
             set { SetColor("_Color", value); }
         }
 
-        public Texture mainTexture
-        {
-            get { return GetTexture("_MainTex"); }
-            set { SetTexture("_MainTex", value); }
-        }
-
-        public Vector2 mainTextureOffset
-        {
-            get { return GetTextureOffset("_MainTex"); }
-            set { SetTextureOffset("_MainTex", value); }
-        }
-
-        public string[] shaderKeywords
-        {
-            get { return new List<string>(keywords).ToArray(); }
-        }
-
         public bool HasProperty(string propertyName)
         {
             return colors.ContainsKey(propertyName) || floats.ContainsKey(propertyName) || textures.ContainsKey(propertyName);
@@ -116,11 +99,6 @@ namespace UnityEngine
         public void EnableKeyword(string keyword)
         {
             keywords.Add(keyword);
-        }
-
-        public void DisableKeyword(string keyword)
-        {
-            keywords.Remove(keyword);
         }
 
         public bool IsKeywordEnabled(string keyword)

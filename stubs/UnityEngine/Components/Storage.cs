@@ -151,11 +151,6 @@ namespace UnityEngine
             return Get(key, defaultValue);
         }
 
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
-        }
-
         public static void DeleteKey(string key)
         {
             Values.Remove(key);

@@ -126,13 +126,6 @@ namespace UnityEngine
     {
         internal bool started;
 
-        public bool useGUILayout = true;
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Host.StartRoutine(this, routine, null);
@@ -182,11 +175,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             Host.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Host.invokes.Any(i => i.owner == this && i.method == methodName);
         }
     }
 

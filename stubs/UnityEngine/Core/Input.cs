@@ -91,34 +91,9 @@ namespace UnityEngine
             return GetKeyUp(KeyNamed(name));
         }
 
-        public static bool GetMouseButton(int button)
-        {
-            return GetKey(KeyCode.Mouse0 + button);
-        }
-
-        public static bool GetMouseButtonDown(int button)
-        {
-            return GetKeyDown(KeyCode.Mouse0 + button);
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return GetKeyUp(KeyCode.Mouse0 + button);
-        }
-
-        public static bool GetButton(string buttonName)
-        {
-            return buttons.Contains(buttonName);
-        }
-
         public static bool GetButtonDown(string buttonName)
         {
             return buttons.Contains(buttonName) && !lastButtons.Contains(buttonName);
-        }
-
-        public static bool GetButtonUp(string buttonName)
-        {
-            return !buttons.Contains(buttonName) && lastButtons.Contains(buttonName);
         }
 
         public static float GetAxis(string axisName)
@@ -131,11 +106,6 @@ namespace UnityEngine
         {
             float v = GetAxis(axisName);
             return v;
-        }
-
-        public static bool anyKey
-        {
-            get { return keys.Count > 0 || buttons.Count > 0; }
         }
 
         public static bool anyKeyDown

@@ -8,7 +8,6 @@ namespace UnityEngine
         internal string scene;
         internal bool loaded;
         public bool allowSceneActivation = true;
-        public int priority;
 
         public bool isDone
         {
@@ -38,16 +37,6 @@ namespace UnityEngine.SceneManagement
         public string name
         {
             get { return sceneName; }
-        }
-
-        public int buildIndex
-        {
-            get { return index; }
-        }
-
-        public bool isLoaded
-        {
-            get { return sceneName != null; }
         }
     }
 

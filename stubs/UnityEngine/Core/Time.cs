@@ -8,16 +8,10 @@ namespace UnityEngine
         static float scale = 1f;
 
         public static float fixedDeltaTime = 0.02f;
-        public static float maximumDeltaTime = 0.3333333f;
 
         public static float deltaTime
         {
             get { return inFixedStep ? fixedDeltaTime : scaledDelta; }
-        }
-
-        public static float smoothDeltaTime
-        {
-            get { return scaledDelta; }
         }
 
         public static float unscaledDeltaTime
@@ -28,26 +22,6 @@ namespace UnityEngine
         public static float time
         {
             get { return inFixedStep ? fixedClock : scaledTime; }
-        }
-
-        public static float fixedTime
-        {
-            get { return fixedClock; }
-        }
-
-        public static float unscaledTime
-        {
-            get { return unscaledClock; }
-        }
-
-        public static float realtimeSinceStartup
-        {
-            get { return unscaledClock; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return scaledTime - levelStart; }
         }
 
         public static int frameCount { get; internal set; }

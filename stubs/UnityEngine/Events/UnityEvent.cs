@@ -39,11 +39,6 @@ namespace UnityEngine.Events
             Calls.RemoveAll(d => d.Equals(call));
         }
 
-        public void RemoveAllListeners()
-        {
-            Calls.Clear();
-        }
-
         // Listeners added or removed while invoking take effect from the next Invoke.
         protected Delegate[] Snapshot()
         {

@@ -209,12 +209,6 @@ namespace UnityEngine.UI
             set { m_MaxValue = value; Set(m_Value); }
         }
 
-        public bool wholeNumbers
-        {
-            get { return m_WholeNumbers; }
-            set { m_WholeNumbers = value; Set(m_Value); }
-        }
-
         public float value
         {
             get { return m_WholeNumbers ? (float)Math.Round(m_Value) : m_Value; }
