@@ -12,7 +12,8 @@ public class J17PauseMenuTests : EngineTest
         Host.SetJoystickNames("Pad");
         System.Action cam = () => new GameObject("Cam") { tag = "MainCamera" }.AddComponent<Camera>();
         cam();
-        Host.RegisterScene("AsyncLoading", cam);
+        Host.RegisterScene("AsyncLoading", () => { cam(); new GameObject("Loader").AddComponent<AsyncLoader>(); });
+        Host.RegisterScene("!MainMenu", cam);
         GameObject g = new GameObject("Game");
         g.SetActive(false);
         MenuStarter ms = g.AddComponent<MenuStarter>();
@@ -68,11 +69,19 @@ public class J17PauseMenuTests : EngineTest
         Assert.Equal(0f, ms.blur._blurIterations, 3);
         Assert.True(jh.joystickInput.enabled);
 
-        ms.pauseMenu.SetActive(true);
+        Host.SetButton("Menu", true);
+        Host.Step();
+        Host.SetButton("Menu", false);
+        Host.Run(0.22f);
+        Assert.True(ms.pauseMenu.activeSelf);
         main.OnSubmit(null);
         Host.Step();
         Assert.Equal("!MainMenu", AsyncLoader.loadingSceneName);
         Assert.Equal("AsyncLoading", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Host.Run(1.9f);
+        Assert.Equal("AsyncLoading", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Host.Run(0.2f);
+        Assert.Equal("!MainMenu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.Empty(Host.Errors);
     }
 }

@@ -46,6 +46,7 @@ public class J21SaveFileTests : EngineTest
         Host.Step();
         Assert.True(continueBtn.gameObject.activeSelf);
 
+        KickStarter.playerInput.SetTimeScale(0f); // loaded while paused, as MenuStarter leaves it
         continueBtn.onClick.Invoke();
         Assert.Equal(3, power.val);
         Assert.Equal("on", power.textVal);
