@@ -74,6 +74,10 @@ public class GameSettings : MonoBehaviour
         QualitySettings.SetQualityLevel((int)quality);
         QualitySettings.vSyncCount = useVSync ? 1 : 0;
 
+        if (updateresolution)
+        {
+            currentScreenResIndex = resolutionIndex;
+        }
 
         ControlHelper.sensifity = gamepadSensifity;
 
@@ -261,6 +265,9 @@ public class GameSettings : MonoBehaviour
         PlayerPrefs.SetInt("SettingsShowHints", showHints ? 1 : 0);
         PlayerPrefs.SetInt("SettingsQuality", (int)quality);
         PlayerPrefs.SetInt("SettingsLanguage", (int)language);
+        var resolution = Screen.resolutions[resolutionIndex];
+        PlayerPrefs.SetInt("ResolutionWidth", resolution.width);
+        PlayerPrefs.SetInt("ResolutionHeight", resolution.height);
     }
 
     public void LoadSettings()
@@ -284,8 +291,7 @@ public class GameSettings : MonoBehaviour
         spetchVolume = PlayerPrefs.GetFloat("SettingsSpetchVolume", 1f);
         gamepadSensifity = PlayerPrefs.GetFloat("GamepadSensifity", 1f);
 
-        // These keys are only read, never written here, so the 1920x1080 defaults apply unless
-        // other code stores them.
+        // SaveSettings writes these keys; 1920x1080 applies until a size is saved.
         int resolutionWidth = PlayerPrefs.GetInt("ResolutionWidth", 1920);
         int resolutionHeight = PlayerPrefs.GetInt("ResolutionHeight", 1080);
 
@@ -298,6 +304,7 @@ public class GameSettings : MonoBehaviour
         {
             Screen.SetResolution(resolutionWidth, resolutionHeight, true);
         }
+        resolutionIndex = currentScreenResIndex;
         ApplySettings(false, false);
         PlayerPrefs.Save();
     }

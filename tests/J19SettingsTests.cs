@@ -80,6 +80,7 @@ public class J19SettingsTests : EngineTest
         Assert.Equal(0.3f, music.audioSource.volume, 3);
 
         ui.PrevLanguage();
+        Assert.Equal(1920, Screen.width);
         Assert.Equal("Nastroiki", LanguageManager.Instance.GetTextValue("title"));
         Assert.Equal(0, Options.GetLanguage());
         Assert.Equal(0, PlayerPrefs.GetInt("SettingsLanguage"));
@@ -90,6 +91,12 @@ public class J19SettingsTests : EngineTest
         Assert.Equal(3, QualitySettings.GetQualityLevel());
         Assert.Equal(3, PlayerPrefs.GetInt("SettingsQuality"));
         Assert.Equal(3, probs.LightProbs[0].renders);
+        ui.NextResolution();
+        ui.Apply();
+        Assert.Equal(1280, Screen.width);
+        ui.PrevResolution();
+        ui.Apply();
+        Assert.Equal(1080, Screen.height);
 
         ui.control.SetActive(true);
         screen.SetActive(false);
@@ -126,6 +133,7 @@ public class J19SettingsTests : EngineTest
         s.sfxVolume = 0.2f;
         s.spetchVolume = 0.3f;
         s.gamepadSensifity = 2.5f;
+        s.resolutionIndex = 1;
         s.SaveSettings();
         Application.Quit();
 
@@ -139,6 +147,7 @@ public class J19SettingsTests : EngineTest
         Assert.Equal(0, QualitySettings.GetQualityLevel());
         Assert.Equal(0, QualitySettings.vSyncCount);
         Assert.Equal(2.5f, ControlHelper.sensifity);
+        Assert.Equal(900, Screen.height);
         ControlHelper.sensifity = 1f; // a static of src, shared with other tests
         Assert.Equal(0.1f, Options.optionsData.musicVolume);
         Assert.Equal(0, Options.GetLanguage());
