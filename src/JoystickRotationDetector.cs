@@ -53,7 +53,10 @@ public class JoystickRotationDetector : MonoBehaviour
             var outDirection = 0;
 
             if (angle0 < 0 || angle1 < 0 || angle2 < 0)
-                outDirection = 0;
+            {
+                PushDirection(0);
+                return 0;
+            }
 
             var average = (angle1 + angle2)*0.5f;
 
@@ -102,7 +105,7 @@ public class JoystickRotationDetector : MonoBehaviour
                 this.angle = angle;
         }
 
-        // Uses the angle computed here; the released case passes 0 into the history, not -1.
+        // Uses the angle computed here; the released case passes -1 into the history.
         history.PushAngle(angle);
         this.direction = history.AnalyzeDirection();
     }

@@ -86,6 +86,10 @@ public class J11RadioTuningTests : EngineTest
         Assert.Equal(220f, detector.angle, 2);
         float p = searcher.progress;
         Assert.InRange(p, 0.5f, 0.6f);
+        Stick(0f, 0f);
+        Assert.Equal(0f, detector.direction);
+        Host.Run(0.1f);
+        Assert.Equal(p, searcher.progress);
         for (int i = 0; i < 15; i++)
             Stick(200f - i * 20f);
         Assert.InRange(searcher.progress, p - 0.3f, p - 0.2f);
