@@ -33,7 +33,7 @@ public class Clock : MonoBehaviour {
 		// The hands move in whole-minute steps. For example, 2.7 hours and 15.4 minutes give a
 		// minute hand at 90 and an hour hand at 67.5.
 		float rotMinutes = 6f * (int) timeMinutes;
-		float rotHours = 30f * (int) timeHours + .5f * (int) timeMinutes;
+		float rotHours = 30f * (int) timeHours + .5f * ((int) timeMinutes % 60);
 		
 		pointerMinutes.localEulerAngles = new Vector3(0f, 0f, rotMinutes);
 		pointerHours.localEulerAngles = new Vector3(0f, 0f, rotHours);

@@ -109,6 +109,13 @@ public class J39EffectsTests : EngineTest
         changer.objectToInteract = police.blueLight;
         changer.SwitchMaterial(grenade.sharedMaterial);
         Assert.Same(grenade.sharedMaterial, police.blueLight.sharedMaterial);
+
+        GUI.sliderValue = 1f;
+        clock.timeMinutes = 15;
+        Host.Step();
+        Assert.Equal(67.5f, clock.transform.Find("stundenzeiger").localEulerAngles.z, 0.01f);
+        Host.Step(60f);
+        Assert.Equal(97.5f, clock.transform.Find("stundenzeiger").localEulerAngles.z, 0.01f);
         Assert.Empty(Host.Errors);
     }
 }
