@@ -91,13 +91,14 @@ public class PlateConnectStatic : BasePuzzle
     }
 
     /// <summary>
-    /// Raises only this class's own onWin, not the base win.
+    /// Raises this class's own onWin, then the base win.
     /// </summary>
     public override void Win()
     {
         Debug.Log("Win");
         if (onWin != null)
             onWin(this);
+        base.Win();
     }
 
     public override void Lose()

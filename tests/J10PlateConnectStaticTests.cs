@@ -9,6 +9,7 @@ public class J10PlateConnectStaticTests : EngineTest, IDisposable
     PlateConnectStatic game;
     PlatePoint[] points;
     int won, lost;
+    Text log;
 
     void IDisposable.Dispose()
     {
@@ -36,6 +37,11 @@ public class J10PlateConnectStaticTests : EngineTest, IDisposable
             return p;
         }).ToArray();
         game.onWin += p => won++;
+        log = new GameObject("Log").AddComponent<Text>();
+        CutsceneStarter starter = game.gameObject.AddComponent<CutsceneStarter>();
+        starter.puzzle = game;
+        starter.winCutscene = new GameObject("Won").AddComponent<AC.Cutscene>();
+        starter.winCutscene.actions.Add(new SetUIText { text = log, value = "won" });
         ((BasePuzzle)game).onLose += p => lost++;
         Host.Step();
         Assert.Equal("10", setup.time.text);
@@ -66,6 +72,8 @@ public class J10PlateConnectStaticTests : EngineTest, IDisposable
         Pair(0)[0].DoSelect();
         Assert.Equal(1, won);
         Assert.Equal(0, lost);
+        Host.Step();
+        Assert.Equal("won", log.text);
         Assert.Empty(Host.Errors);
     }
 
