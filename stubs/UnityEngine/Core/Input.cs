@@ -60,7 +60,7 @@ namespace UnityEngine
             return !keys.Contains(k) && lastKeys.Contains(k);
         }
 
-        // Unity's key names: "a", "1", "space", "joystick button 0", "joystick 1 button 0", "left shift".
+        // Unity's key names: "a", "1", "space", "joystick button 0", "joystick 1 button 0"; a name KeyCode lacks gives None.
         static KeyCode KeyNamed(string name)
         {
             string[] w = name.ToLowerInvariant().Split(' ');
