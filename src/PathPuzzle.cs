@@ -273,9 +273,9 @@ public class PathPuzzle : BasePuzzle
 
         Aim.enabled = false;
         // The path must reach from column 0 to the last column, so it has at least GridWidth cells
-        // and at most every cell.
+        // and at most every cell; the maximum is raised to the minimum so some path can pass.
         MinPathLength = Mathf.Max(MinPathLength, GridWidth);
-        MaxPathLength = Mathf.Min(MaxPathLength, GridWidth * GridHeight);
+        MaxPathLength = Mathf.Min(Mathf.Max(MaxPathLength, MinPathLength), GridWidth * GridHeight);
         _gridGroup = GridTransform.GetComponent<GridLayoutGroup>();
         GenerateGrid();
         StartPuzzle();

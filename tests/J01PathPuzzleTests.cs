@@ -70,4 +70,12 @@ public class J01PathPuzzleTests : EngineTest
         Assert.False(puzzle.enabled);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void AMaximumLeftAtZeroTakesTheMinimum()
+    {
+        Scene(3, 2, 0);
+        Assert.Equal(3, puzzle.MaxPathLength);
+        Assert.Empty(Host.Errors);
+    }
 }
