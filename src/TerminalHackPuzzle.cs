@@ -228,7 +228,7 @@ public class TerminalHackPuzzle : BasePuzzle
 
 	private void OnNextButton ()
 	{
-		if (!horizontalInput [currentLineIndex] || !ready) {
+		if (!horizontalInput [currentLineIndex] || !ready || !isPlaying) {
 			return;
 		}
 		PlayClip (clip_horizontalInteract);
@@ -240,7 +240,7 @@ public class TerminalHackPuzzle : BasePuzzle
 	/// </summary>
 	private void OnPreviousButton ()
 	{
-		if (!horizontalInput [currentLineIndex] || !ready) { 
+		if (!horizontalInput [currentLineIndex] || !ready || !isPlaying) { 
 			return;
 		}
 		PlayClip (clip_horizontalInteract);

@@ -114,6 +114,12 @@ public class J02TerminalHackPuzzleTests : EngineTest
         Assert.Equal(1, wins);
         Assert.DoesNotContain("*", puzzle.decryptedTexts.Select(t => t.text));
         Assert.True(puzzle.connectionLinks[0].IsConnectedBot);
+        Host.Run(0.4f);
+        for (int k = 0; k < 3; k++) // the won rows stay still
+        {
+            Stick("Horizontal", 1, 0.1f);
+            Host.Run(0.5f);
+        }
         Assert.Empty(Host.Errors);
     }
 }
