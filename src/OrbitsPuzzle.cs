@@ -374,11 +374,11 @@ public class OrbitsPuzzle : BasePuzzle
 
     public void CreateElements()
     {
-        // Tokens already destroyed this frame would still be listed with a null transform, which
-        // this loop does not guard against.
+        // Tokens destroyed while Update was off are still listed, with a null transform.
         for (int i = 0; i < Elements.Count; i++)
         {
-            Destroy(Elements[i].Element.gameObject);
+            if (Elements[i].Element != null)
+                Destroy(Elements[i].Element.gameObject);
         }
         Elements.Clear();
 

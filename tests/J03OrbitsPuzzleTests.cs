@@ -82,6 +82,9 @@ public class J03OrbitsPuzzleTests : EngineTest
         Assert.Equal(1, tokens.childCount);
         Assert.True(puzzle.VictoryWindow.activeSelf);
         Assert.False(puzzle.enabled);
+        puzzle.StartPuzzle();
+        Host.Step();
+        Assert.Equal(2, tokens.childCount);
         Assert.Empty(Host.Errors);
     }
 }

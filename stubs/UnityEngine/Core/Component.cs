@@ -16,9 +16,15 @@ namespace UnityEngine
     {
         internal GameObject go;
 
+        // As in Unity, a destroyed component no longer reaches its game object.
         public GameObject gameObject
         {
-            get { return go; }
+            get
+            {
+                if (destroyed)
+                    throw new InvalidOperationException("The " + GetType().Name + " has been destroyed but you are still trying to access it.");
+                return go;
+            }
         }
 
         public Transform transform
