@@ -318,6 +318,8 @@ public class OrbitsPuzzle : BasePuzzle
     {
         base.StartPuzzle();
         CurrentSpeedMultiplyer = 1f;
+        CurrentMistakes = 0;
+        LostMessage.alpha = 0f;
         // Reset to zero because AddElement counts each red token it creates.
         CurrentRedElements = 0;
         CreateElements();

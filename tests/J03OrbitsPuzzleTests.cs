@@ -85,6 +85,13 @@ public class J03OrbitsPuzzleTests : EngineTest
         puzzle.StartPuzzle();
         Host.Step();
         Assert.Equal(2, tokens.childCount);
+        Place(0, 90);
+        Press(KeyCode.F);
+        puzzle.Exit();
+        puzzle.StartPuzzle();
+        Host.Step();
+        Assert.Equal("lose win lose ", result);
+        Assert.Equal(0f, puzzle.LostMessage.alpha);
         Assert.Empty(Host.Errors);
     }
 }
