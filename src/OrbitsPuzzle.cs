@@ -72,6 +72,11 @@ public class OrbitsPuzzle : BasePuzzle
         }
     }
 
+    private void Awake()
+    {
+        InitPos = LineTransform.transform.localPosition;
+    }
+
     private void Start()
     {
         ASource = GetComponent<AudioSource>();
@@ -114,7 +119,6 @@ public class OrbitsPuzzle : BasePuzzle
         }
 
         LostMessage.alpha = 0f;
-        InitPos = LineTransform.transform.localPosition;
         LineRTransform = LineTransform.GetComponent<RectTransform>();
 
         // Orbits must hold at least one entry; an empty list throws here and in AddElement.
@@ -293,8 +297,7 @@ public class OrbitsPuzzle : BasePuzzle
 
     private void OnEnable()
     {
-        // Puts the line back at the stored start when re-enabled; on the very first enable InitPos
-        // has not yet been read in Start.
+        // Puts the line back at the start stored in Awake, which runs before the first enable.
         LineTransform.transform.localPosition = InitPos;
     }
 

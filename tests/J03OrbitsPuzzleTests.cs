@@ -20,6 +20,7 @@ public class J03OrbitsPuzzleTests : EngineTest
         puzzle.RedElementPrefab = Host.Prefab("RedElement");
         puzzle.LineTransform = new GameObject("Line").AddComponent<RectTransform>();
         puzzle.LineTransform.SetParent(g.transform, false);
+        puzzle.LineTransform.localPosition = new Vector3(0, 5, 0);
         puzzle.LineSizeMarker = new GameObject("Marker").AddComponent<Image>().rectTransform;
         puzzle.LostMessage = new GameObject("Lost").AddComponent<CanvasGroup>();
         puzzle.HealthParent = new GameObject("Hearts").transform;
@@ -72,7 +73,7 @@ public class J03OrbitsPuzzleTests : EngineTest
         Assert.Equal(1f, puzzle.LostMessage.alpha);
         Assert.Equal(empty, puzzle.HealthObjects[0].sprite);
         Assert.Equal(2, tokens.childCount);
-        Assert.Equal(1f, puzzle.LineTransform.localPosition.y, 3);
+        Assert.Equal(6f, puzzle.LineTransform.localPosition.y, 3);
         Press(KeyCode.Joystick1Button0);
         Assert.Equal(0f, puzzle.LostMessage.alpha);
         Assert.Equal(full, puzzle.HealthObjects[0].sprite);
