@@ -13,9 +13,7 @@ public class LooseDialog : MonoBehaviour
     {
         if (gameLogic is BasePuzzle)
         {
-            // A puzzle that is not PlateConnectDynamic makes this null and the subscription
-            // throws.
-            var l = gameLogic as PlateConnectDynamic;
+            var l = gameLogic;
             l.onLose += @static =>
             {
                 gameObj.SetActive(false);

@@ -10,7 +10,7 @@ public class WinDialog : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		if (gameLogic is BasePuzzle) {
-			var l = gameLogic as PlateConnectDynamic;
+			var l = gameLogic;
 			l.onWin += @static => {
 				gameObj.SetActive(false);
 				gameObject.SetActive(true);

@@ -115,4 +115,21 @@ public class J09PlateConnectDynamicTests : EngineTest, IDisposable
         Assert.False(game.gameObject.activeSelf || winDialog.activeSelf);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void TheDialogsServeAnyPuzzle()
+    {
+        BasePuzzle puzzle = new GameObject("Puzzle").AddComponent<BasePuzzle>();
+        WinDialog w = new GameObject("Win").AddComponent<WinDialog>();
+        LooseDialog l = new GameObject("Lose").AddComponent<LooseDialog>();
+        w.gameLogic = l.gameLogic = puzzle;
+        w.gameObj = l.gameObj = puzzle.gameObject;
+        Host.Step();
+        Assert.False(w.gameObject.activeSelf || l.gameObject.activeSelf);
+        puzzle.Lose();
+        Assert.True(l.gameObject.activeSelf);
+        puzzle.Win();
+        Assert.True(w.gameObject.activeSelf);
+        Assert.Empty(Host.Errors);
+    }
 }
