@@ -33,8 +33,6 @@ public class PlateConnectStatic : BasePuzzle
             pointsPairsCount = pairsCount;
             startDelay = delay;
         }
-        // Prepare subscribes again on every start, so a repeated start adds duplicate handlers to
-        // each point.
         Prepare();
         Generate();
     }
@@ -50,6 +48,8 @@ public class PlateConnectStatic : BasePuzzle
         points = GetComponentsInChildren<PlatePoint>();
         foreach (var platePoint in points)
         {
+            // Dropped first, so a repeated start keeps one handler per point.
+            platePoint.onPointSelected -= POnOnPointSelected;
             platePoint.onPointSelected += POnOnPointSelected;
             platePoint.gameObject.SetActive(false);
         }

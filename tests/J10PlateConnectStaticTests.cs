@@ -60,6 +60,7 @@ public class J10PlateConnectStaticTests : EngineTest, IDisposable
     public void LabelsHideAfterTheDelayAndMatchingEveryPairWins()
     {
         Scene();
+        game.StartPuzzle();
         Assert.Equal(4, points.Count(p => p.gameObject.activeSelf && p.icon.enabled));
         Assert.All(Pair(1), p => Assert.Equal("icon1", p.icon.sprite.name));
         Pair(0)[0].DoSelect();
