@@ -68,6 +68,10 @@ public class PlateConnectStatic : BasePuzzle
         }
         else if (currentType == platePoint.type)
         {
+            // The first pick is the one point of this type showing its label; picking it again
+            // makes no pair.
+            if (platePoint.icon.enabled)
+                return;
             platePoint.ShowLabel();
             openedTypes.Add(currentType);
             currentType = -1;

@@ -67,6 +67,7 @@ public class J10PlateConnectStaticTests : EngineTest, IDisposable
         Host.Run(1.02f);
         Assert.DoesNotContain(points, p => p.icon.enabled);
         Pair(1)[0].DoSelect();
+        Pair(1)[0].DoSelect();
         Pair(1)[1].DoSelect();
         Assert.True(Pair(1).All(p => p.icon.enabled));
         Pair(0)[1].DoSelect();
