@@ -107,6 +107,8 @@ public class PlateConnectStatic : BasePuzzle
 
     public override void Lose()
     {
+        started = false;
+        currentType = -1;
         Debug.Log("Loose");
         base.Lose();
     }

@@ -86,6 +86,7 @@ public class J10PlateConnectStaticTests : EngineTest, IDisposable
         Host.Run(1.02f);
         Pair(0)[0].DoSelect();
         Pair(1)[0].DoSelect();
+        Pair(1)[1].DoSelect();
         Assert.Equal(1, lost);
         Assert.Equal(0, won);
         Assert.Empty(Host.Errors);
