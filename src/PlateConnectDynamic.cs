@@ -60,6 +60,8 @@ public class PlateConnectDynamic : BasePuzzle
     public override void StartPuzzle()
     {
         currentType = -1;
+        counter = 0;
+        openedTypes.Clear();
         gameObject.SetActive(true);
         if (setup)
         {

@@ -96,6 +96,9 @@ public class J09PlateConnectDynamicTests : EngineTest, IDisposable
         Pick(3);
         Assert.True(winDialog.activeSelf);
         Assert.False(game.gameObject.activeSelf || loseDialog.activeSelf);
+        game.StartPuzzle();
+        Host.Step();
+        Assert.True(Point(0).interactive);
         Assert.Empty(Host.Errors);
     }
 
