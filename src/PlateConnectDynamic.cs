@@ -136,7 +136,9 @@ public class PlateConnectDynamic : BasePuzzle
             pointB.doneIndicator.GetComponent<Image>().color = pointB.done;
         }
 
-        // Each refresh starts a new turn timer, so the time limit is per pair, not per puzzle.
+        // Each refresh replaces the turn timer, so the time limit is per pair, not per puzzle.
+        if (timerCoroutine != null)
+            StopCoroutine(timerCoroutine);
         timerCoroutine = StartCoroutine(TimerCoroutine());
     }
 

@@ -99,6 +99,9 @@ public class J09PlateConnectDynamicTests : EngineTest, IDisposable
         game.StartPuzzle();
         Host.Step();
         Assert.True(Point(0).interactive);
+        game.Restart();
+        Host.Run(2f);
+        Assert.False(loseDialog.activeSelf);
         Assert.Empty(Host.Errors);
     }
 
