@@ -3,7 +3,7 @@ using UnityEngine;
  /// <summary>
  /// Timing-bar challenge: a line sweeps back and forth across MoveDistance, and pressing while it
  /// is inside SensitivityRegion wins. Both rectangles are measured by their centre position plus or
- /// minus half their sizeDelta width.
+ /// minus half their sizeDelta width, times lossyScale to match world positions on a scaled canvas.
  /// </summary>
  public class BilliardQTE : BasePuzzle
 {
@@ -31,20 +31,20 @@ using UnityEngine;
 		if(movingright)
 		{
 			MovingLine.position += new Vector3(MoveSpeed * Time.deltaTime, 0, 0);
-			if(MovingLine.position.x >= MoveDistance.position.x + MoveDistance.sizeDelta.x / 2)
+			if(MovingLine.position.x >= MoveDistance.position.x + MoveDistance.sizeDelta.x * MoveDistance.lossyScale.x / 2)
 			{
 				// Snapping to the edge keeps a large frame step from carrying the line past the
 				// track.
-				MovingLine.position = new Vector3(MoveDistance.position.x + MoveDistance.sizeDelta.x / 2, MovingLine.position.y, MovingLine.position.z);
+				MovingLine.position = new Vector3(MoveDistance.position.x + MoveDistance.sizeDelta.x * MoveDistance.lossyScale.x / 2, MovingLine.position.y, MovingLine.position.z);
 				movingright = false;
 			}
 		}
 		else
 		{
 			MovingLine.position -= new Vector3(MoveSpeed * Time.deltaTime, 0, 0);
-			if(MovingLine.position.x <= MoveDistance.position.x - MoveDistance.sizeDelta.x / 2)
+			if(MovingLine.position.x <= MoveDistance.position.x - MoveDistance.sizeDelta.x * MoveDistance.lossyScale.x / 2)
 			{
-				MovingLine.position = new Vector3(MoveDistance.position.x - MoveDistance.sizeDelta.x / 2, MovingLine.position.y, MovingLine.position.z);
+				MovingLine.position = new Vector3(MoveDistance.position.x - MoveDistance.sizeDelta.x * MoveDistance.lossyScale.x / 2, MovingLine.position.y, MovingLine.position.z);
 				movingright = true;
 			}
 		}
@@ -53,8 +53,8 @@ using UnityEngine;
 		// component.
 		if(Input.GetKeyDown(KeyCode.F) || Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.JoystickButton0))
 		{
-			if(MovingLine.position.x >= SensitivityRegion.position.x - SensitivityRegion.sizeDelta.x / 2
-				&& MovingLine.position.x <= SensitivityRegion.position.x + SensitivityRegion.sizeDelta.x / 2)
+			if(MovingLine.position.x >= SensitivityRegion.position.x - SensitivityRegion.sizeDelta.x * SensitivityRegion.lossyScale.x / 2
+				&& MovingLine.position.x <= SensitivityRegion.position.x + SensitivityRegion.sizeDelta.x * SensitivityRegion.lossyScale.x / 2)
 			{
 				if(WinSound != null)
 				{

@@ -45,6 +45,11 @@ public class J12BilliardQTETests : EngineTest
         Press(KeyCode.JoystickButton0);
         Assert.Equal("lose win ", result);
         Assert.False(qte.enabled);
+        qte.MoveDistance.localScale = qte.SensitivityRegion.localScale = Vector3.one * 2; // as on a canvas scaled by 2
+        qte.StartPuzzle();
+        Host.Run(5.1f);
+        Press(KeyCode.F);
+        Assert.Equal("lose win win ", result);
         Assert.Empty(Host.Errors);
     }
 }
