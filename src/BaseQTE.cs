@@ -167,6 +167,9 @@ public class BaseQTE : MonoBehaviour
 
     protected virtual void QTECompleted()
     {
+        // An event that ended earlier in this frame stays ended.
+        if (!inProgress)
+            return;
         inProgress = false;
         if (uiGameObject)
         {
@@ -183,7 +186,7 @@ public class BaseQTE : MonoBehaviour
     /// </summary>
     protected virtual void QTEFailed()
     {
-        if (canBeFailed)
+        if (canBeFailed && inProgress)
         {
             inProgress = false;
             if (uiGameObject)
