@@ -13,8 +13,11 @@ public class PasswordHint : MonoBehaviour
 		for (int i = 0; i < hintViews.Length; i++)
 		{
 			// Each vars entry names the local variable shown in the hint with the same index; vars
-			// must be at least as long as hintViews.
-			hintViews[i].text = AC.KickStarter.localVariables.localVars.FirstOrDefault(e => e.label == vars[i]).val.ToString();
+			// must be at least as long as hintViews. A name not found is skipped, as PasswordPuzzle
+			// skips it.
+			var gVar = AC.KickStarter.localVariables.localVars.FirstOrDefault(e => e.label == vars[i]);
+			if (gVar != null)
+				hintViews[i].text = gVar.val.ToString();
 		}
 	}
 }
