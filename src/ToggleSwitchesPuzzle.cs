@@ -171,11 +171,12 @@ public class ToggleSwitchesPuzzle : BasePuzzle
             Toggle(curPassword[i]);
         }
         // The buttons stay locked for switchDelay while the tween plays, and the colours and win
-        // check wait that long too.
+        // check wait that long too; a win still waiting is called off until that check.
         foreach( var s in switches )
         {
             s.button.interactable = false;
         }
+        this.CancelInvoke( "Win" );
         this.Invoke( "UnlockInput", switchDelay );
         this.Invoke( "RepaintAndCheck", switchDelay );
         Tween();
