@@ -48,6 +48,7 @@ public class BasePuzzle : MonoBehaviour
 
     public virtual void Exit()
     {
+        puzzleStarted = false;
         if (onExit != null)
             onExit(this);
     }
