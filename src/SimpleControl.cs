@@ -42,9 +42,8 @@ public class SimpleControl : MonoBehaviour
 
         searcher.progress = Mathf.Clamp01(searcher.progress + speed*Time.deltaTime*control*inTheTuning);
 
-        // Sign of a zero control is 1, so the dial keeps turning forward whenever TuneVal is
-        // nonzero.
-        tuneRot *= Quaternion.Euler(Vector3.forward*angularSpeed*Time.deltaTime*inTheTuning*Mathf.Sign(control));
+        // The dial turns with the control as the progress does, and stands still when it is zero.
+        tuneRot *= Quaternion.Euler(Vector3.forward*angularSpeed*Time.deltaTime*inTheTuning*control);
         tuneView.localRotation = tuneRot;
     }
 
