@@ -329,6 +329,7 @@ public class PathPuzzle : BasePuzzle
             for (var x = 0; x < GridWidth; x++)
             {
                 _grid[x, y].Visited = false;
+                _grid[x, y].Corner = false;
                 _grid[x, y].ExitBottom = false;
                 _grid[x, y].ExitLeft = false;
                 _grid[x, y].ExitRight = false;
