@@ -357,7 +357,8 @@ public class TerminalHackPuzzle : BasePuzzle
 			}
 
 
-			if (allowMulipleKeys) {
+			// Unless several keys are allowed, a symbol found in every row is taken out of one row.
+			if (!allowMulipleKeys) {
 				for (int i = 0; i < charArray.Length; i++) {
 					// хочу посчитать в каскольки строках есть текущая буква
 					int count = 0;

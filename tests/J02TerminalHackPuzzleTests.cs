@@ -35,6 +35,7 @@ public class J02TerminalHackPuzzleTests : EngineTest
         puzzle.charString = "ABC";
         puzzle.decryptedSymbol = "*";
         Set(puzzle, "audioSource", g.GetComponent<AudioSource>());
+        Set(puzzle, "allowMulipleKeys", true);
         Set(puzzle, "blinks", 1);
         Set(puzzle, "blinkInterval", 0.1f);
         Set(puzzle, "verticalInputLockTime", 0.3f);
