@@ -322,8 +322,9 @@ public class TerminalHackPuzzle : BasePuzzle
 			PlayClip (clip_dotConnect);
 		}
 		// All N-1 pairs matching means every row shows the same symbol. With a single row the
-		// count is 0 and the key is accepted right away.
-		if (count == lines.Length - 1)
+		// count is 0 and the key is accepted right away. While a key is being accepted, another
+		// row's scroll that ends aligned accepts nothing more.
+		if (count == lines.Length - 1 && ready)
 		{
 			StartCoroutine (AcceptKey (lines [0].Current)); 
 		}
