@@ -99,9 +99,8 @@ public class MenuStarter : MonoBehaviour
 
 	public void OpenPauseMenu()
 	{
-		// Time stops even when the early return below skips opening the menu.
-		Time.timeScale = 0f;
 		if (KickStarter.stateHandler.isACDisabled) return;
+		Time.timeScale = 0f;
 		if (!joystickInput)
 		{
 			joystickInput = FindObjectOfType<JoystickInputModulesHelper>();

@@ -43,6 +43,13 @@ public class J17PauseMenuTests : EngineTest
         g.SetActive(true);
         Host.Step();
         Assert.True(jh.joystickInput.enabled);
+        KickStarter.stateHandler.SetACState(false);
+        Host.SetButton("Menu", true);
+        Host.Step();
+        Host.SetButton("Menu", false);
+        Host.Step();
+        Assert.Equal(1f, Time.timeScale);
+        KickStarter.stateHandler.SetACState(true);
 
         Host.SetButton("Menu", true);
         Host.Step();
