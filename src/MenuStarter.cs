@@ -138,6 +138,7 @@ public class MenuStarter : MonoBehaviour
 			item.SetActive(false);
 		}
 
+		sources.Clear();
 		sources.AddRange(UnityEngine.Object.FindObjectsOfType<AudioSource>());
 		// Only sources that were playing are paused, so silent ones stay stopped on resume.
 		sources.RemoveAll(s => !s.isPlaying);

@@ -71,6 +71,7 @@ public class J17PauseMenuTests : EngineTest
         Assert.Equal(CursorDisplay.Never, KickStarter.cursorManager.cursorDisplay);
         Assert.True(hud.activeSelf && radio.activeSelf && music.isPlaying && KickStarter.dialog.enabled);
         Assert.False(off.activeSelf || ms.pauseMenu.activeSelf);
+        Object.Destroy(music.gameObject);
         Host.Run(0.22f);
         Assert.False(KickStarter.stateHandler.isACDisabled || ms.blurCanvas.activeSelf);
         Assert.Equal(0f, ms.blur._blurIterations, 3);

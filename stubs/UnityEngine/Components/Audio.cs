@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.AudioSource, AudioClip and FFTWindow (playback timed by scaled frame time).
+// Stand-in for Unity's UnityEngine.AudioSource, AudioClip and FFTWindow (playback timed by scaled frame time; isPlaying on a destroyed source throws, as in Unity).
 using System;
 using System.Collections.Generic;
 
@@ -75,7 +75,12 @@ namespace UnityEngine
 
         public bool isPlaying
         {
-            get { return !paused && (playing || shotsLeft.Count > 0); }
+            get
+            {
+                if (destroyed)
+                    throw new NullReferenceException("The object of type 'AudioSource' has been destroyed but you are still trying to access it.");
+                return !paused && (playing || shotsLeft.Count > 0);
+            }
         }
 
         public void Play()
