@@ -145,8 +145,13 @@ public class MailData:System.IComparable
 			this.readed = bool.Parse(dataParts[3]);
 			if (dataParts.Length>4 && dataParts[4]!=string.Empty)
 			{
-				// The cutscene object is found by name in the loaded scene.
-				this.readCutscene = GameObject.Find(dataParts[4]).GetComponent<ActionList>();
+				// The cutscene object is found by name in the loaded scene; a scene without it leaves
+				// the mail with no cutscene.
+				var cutsceneObject = GameObject.Find(dataParts[4]);
+				if (cutsceneObject)
+				{
+					this.readCutscene = cutsceneObject.GetComponent<ActionList>();
+				}
 			}
 		}
 	}

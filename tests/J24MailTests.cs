@@ -77,6 +77,7 @@ public class J24MailTests : EngineTest
         Assert.False(list.JoystickBack.enabled);
         Assert.Equal(2, list.content.childCount);
         Assert.False(Row(1).newFlag.activeSelf);
+        Object.DestroyImmediate(GameObject.Find("ReadCut"));
         MailList.mails.Clear();
         MailList.Load();
         Assert.True(MailList.mails[1].readed);
