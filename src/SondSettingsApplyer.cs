@@ -11,14 +11,17 @@ public class SondSettingsApplyer : MonoBehaviour
     }
 
     public SoundType type;
-    float startVolume;
+    float startVolume = -1f;
 
     void OnEnable()
     {
         AudioSource a = GetComponent<AudioSource>();
-        // The source's current volume is taken as the base and scaled by the matching option, so
-        // 0.8 with a music option of 0.5 plays at 0.4.
-        startVolume = a.volume;
+        // The source's volume at the first enable is taken as the base and scaled by the matching
+        // option, so 0.8 with a music option of 0.5 plays at 0.4, also after enabling it again.
+        if (startVolume < 0f)
+        {
+            startVolume = a.volume;
+        }
 
         float vol = 0;
         switch (type)

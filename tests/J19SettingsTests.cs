@@ -110,6 +110,9 @@ public class J19SettingsTests : EngineTest
         voice.AddComponent<SondSettingsApplyer>().type = SondSettingsApplyer.SoundType.Music;
         voice.SetActive(true);
         Assert.Equal(0.15f, voice.GetComponent<AudioSource>().volume, 3);
+        voice.SetActive(false);
+        voice.SetActive(true);
+        Assert.Equal(0.15f, voice.GetComponent<AudioSource>().volume, 3);
 
         Assert.Contains("Current: 1920x1080", GUI.labels);
         Assert.Contains("Res: 1600 / 900", GUI.labels);
