@@ -95,9 +95,8 @@ public class MenuController : MonoBehaviour
 
     public void ShowItem(string itemName)
     {
-        // Ignores a request for the screen just below the current one on the stack, so the same
-        // screen is not pushed twice.
-        if (screensStack.Count > 0 && screensStack.Peek() == itemName)
+        // Ignores a request for the screen already shown, so it is not pushed as its own way back.
+        if (currentScreen == itemName)
             return;
         Debug.Log("Show  " + itemName);
 

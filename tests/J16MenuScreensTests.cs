@@ -56,6 +56,11 @@ public class J16MenuScreensTests : EngineTest
         Assert.False(mainCopy.activeSelf);
         Assert.True(optionsCopy.activeSelf);
         Assert.Equal("shown", log.text);
+        menu.ShowItem("Main");
+        menu.ShowItem("Main");
+        Assert.True(mainCopy.activeSelf);
+        menu.Back();
+        Assert.True(optionsCopy.activeSelf);
         Host.Step();
         optionsCopy.GetComponentInChildren<Button>().OnSubmit(null);
         Assert.True(mainCopy.activeSelf);
