@@ -25,6 +25,7 @@ public class LoadGamesScreen : MonoBehaviour {
 		{
 			Destroy(child.gameObject);
 		}
+		last = null;
 		List<SaveFile> files = KickStarter.saveSystem.foundSaveFiles;
 		List<ScreenController.SelectableMapItem> resulteList = new List<ScreenController.SelectableMapItem>();
 
@@ -54,12 +55,9 @@ public class LoadGamesScreen : MonoBehaviour {
 
 		controller.map = resulteList.ToArray();
 
-		// The last save in the list becomes the default selection. If there are no saves, the
-		// current item is left unchanged.
-		if (last)
-		{
-			controller.currentItem = controller.defaultItem = last.GetComponent<UnityEngine.UI.Button>();
-		}
+		// The last save in the list becomes the default selection. If there are no saves, nothing
+		// is, since the old rows are being destroyed.
+		controller.currentItem = controller.defaultItem = last ? last.GetComponent<UnityEngine.UI.Button>() : null;
 	}
 
 	void Update()

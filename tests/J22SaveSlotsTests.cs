@@ -68,6 +68,12 @@ public class J22SaveSlotsTests : EngineTest
         power.SetValue(5);
         new GameObject("Continue").AddComponent<LoadGame>().Load();
         Assert.Equal(3, power.val);
+        SceneManager.LoadScene("Menu");
+        Host.Step();
+        KickStarter.saveSystem.foundSaveFiles.Clear();
+        controller.gameObject.SetActive(false);
+        controller.gameObject.SetActive(true);
+        Assert.Null(controller.defaultItem);
         Assert.Empty(Host.Errors);
     }
 }
