@@ -67,6 +67,10 @@ public class NoteView : MonoBehaviour
             // Adventure Creator input is turned off and time stopped; Close must undo both.
             KickStarter.stateHandler.SetACState(false);
             KickStarter.playerInput.SetTimeScale(0);
+            if (current.showCutscene)
+            {
+                current.showCutscene.Interact();
+            }
         }
         else
         {

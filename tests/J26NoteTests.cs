@@ -23,6 +23,8 @@ public class J26NoteTests : EngineTest
         Text door = new GameObject("Door").AddComponent<Text>();
         view.closeCutscene = new GameObject("Closed").AddComponent<Cutscene>();
         view.closeCutscene.actions.Add(new SetUIText { text = door, value = "closed" });
+        view.showCutscene = new GameObject("Shown").AddComponent<Cutscene>();
+        view.showCutscene.actions.Add(new SetUIText { text = door, value = "shown" });
         g.SetActive(true);
         Assert.False(g.activeSelf);
         Cutscene show = new GameObject("Show").AddComponent<Cutscene>();
@@ -34,6 +36,7 @@ public class J26NoteTests : EngineTest
         Assert.Same(view.defaultBackground, view.background.texture);
         Assert.True(KickStarter.stateHandler.isACDisabled);
         Assert.Equal(0f, Time.timeScale);
+        Assert.Equal("shown", door.text);
         Host.SetButton("Cancel", true);
         Host.Step();
         Assert.False(g.activeSelf);
