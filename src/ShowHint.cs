@@ -23,8 +23,9 @@ public class ShowHint : AC.Action
 
     public override float Run()
     {
-        // GameSettings.current must exist and have showHints enabled for the hint to show.
-        if (allowed && GameSettings.current && GameSettings.current.showHints)
+        // GameSettings.current must exist and have showHints enabled for the hint to show, unless
+        // the action ignores the settings.
+        if (allowed && (ignoreSettings || (GameSettings.current && GameSettings.current.showHints)))
         {
             HintsController.ShowHint(hintObject, time);
         }

@@ -24,6 +24,10 @@ public class J27HintTests : EngineTest
         Host.Run(0.3f);
         Assert.True(hint.activeSelf);
         Assert.False(other.activeSelf);
+        GameSettings.current.showHints = false;
+        new ShowHint { hintObject = other, ignoreSettings = true }.Run();
+        Host.Step();
+        Assert.True(other.activeSelf);
         Assert.Empty(Host.Errors);
     }
 }
