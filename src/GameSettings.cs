@@ -82,6 +82,11 @@ public class GameSettings : MonoBehaviour
         ControlHelper.sensifity = gamepadSensifity;
 
         ApplyLevelDepend();
+
+        if (save)
+        {
+            SaveSettings();
+        }
     }
     
     public string MapLanguage(Language lang)
