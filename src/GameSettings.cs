@@ -268,6 +268,7 @@ public class GameSettings : MonoBehaviour
         PlayerPrefs.SetFloat("GamepadSensifity", gamepadSensifity);
         // Hints are also stored on their own, and LoadSettings gives that key the final say.
         PlayerPrefs.SetInt("SettingsShowHints", showHints ? 1 : 0);
+        PlayerPrefs.SetInt("SettingsFXAA", useFXAA ? 1 : 0);
         PlayerPrefs.SetInt("SettingsQuality", (int)quality);
         PlayerPrefs.SetInt("SettingsLanguage", (int)language);
         var resolution = Screen.resolutions[resolutionIndex];
@@ -301,6 +302,7 @@ public class GameSettings : MonoBehaviour
         int resolutionHeight = PlayerPrefs.GetInt("ResolutionHeight", 1080);
 
         showHints = PlayerPrefs.GetInt("SettingsShowHints", 1) == 1;
+        useFXAA = PlayerPrefs.GetInt("SettingsFXAA", 1) == 1;
 
         LanguageManager.Instance.ChangeLanguage(MapLanguage(language));
 

@@ -156,7 +156,7 @@ public class J19SettingsTests : EngineTest
         Assert.Equal(0, Options.GetLanguage());
         Assert.False(cam.GetComponent<SSAOPro>().enabled);
         Assert.False(cam.GetComponent<GlobalFog>().enabled);
-        Assert.True(cam.GetComponent<UnityStandardAssets.ImageEffects.Antialiasing>().enabled);
+        Assert.False(cam.GetComponent<UnityStandardAssets.ImageEffects.Antialiasing>().enabled);
         Assert.Empty(Host.Errors);
     }
 
