@@ -56,12 +56,12 @@ public class ControlHelper : MonoBehaviour {
 
 
     /// <summary>
-    /// Unity can list a disconnected pad as an empty name, so the first entry must be non-empty.
+    /// Unity can list a disconnected pad as an empty name, so some entry must be non-empty.
     /// </summary>
     public static bool HaveJoystick()
     {
         string[] names = Input.GetJoystickNames();
-        bool have = names.Length > 0 && !string.IsNullOrEmpty(names[0]);
+        bool have = Array.Exists(names, n => !string.IsNullOrEmpty(n));
         return have;
     }
 

@@ -10,9 +10,9 @@ public class JoystickBtnSelector : MonoBehaviour
     void Update()
     {
         var joysticks = Input.GetJoystickNames();
-        // Only reacts when the first joystick name is non-empty, so the shortcut needs a connected
+        // Only reacts when some joystick name is non-empty, so the shortcut needs a connected
         // gamepad.
-        if(joysticks.Length > 0 && !string.IsNullOrEmpty(joysticks[0]) && Input.GetKeyDown(button))
+        if(System.Array.Exists(joysticks, n => !string.IsNullOrEmpty(n)) && Input.GetKeyDown(button))
         {
             controller.Select(element);
         }

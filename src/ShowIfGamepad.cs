@@ -30,8 +30,8 @@ public class ShowIfGamepad : MonoBehaviour {
 
     void VisibleCheck() {
         var names = Input.GetJoystickNames();
-        // Only the first joystick slot counts, and an empty name there means no gamepad.
-        var haveGamepad = names.Length > 0 && !string.IsNullOrEmpty(names[0]);
+        // An empty name is a disconnected pad, so a gamepad needs some non-empty name.
+        var haveGamepad = System.Array.Exists(names, n => !string.IsNullOrEmpty(n));
 
         var visible = haveGamepad && showType == ShowControlType.Gamepad || !haveGamepad && showType == ShowControlType.Keyboard;
         if (group) {

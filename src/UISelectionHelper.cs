@@ -23,7 +23,7 @@ public class UISelectionHelper : MonoBehaviour {
 
     void DoSelect() {
         var names = Input.GetJoystickNames();
-        if (names.Length > 0 && !string.IsNullOrEmpty(Input.GetJoystickNames()[0]))
+        if (System.Array.Exists(names, n => !string.IsNullOrEmpty(n)))
             firstElement.Select();
 
     }
