@@ -99,9 +99,8 @@ public class MenuStarter : MonoBehaviour
 
 	public void OpenPauseMenu()
 	{
-		// Time stops even when the early return below skips opening the menu.
-		Time.timeScale = 0f;
 		if (KickStarter.stateHandler.isACDisabled) return;
+		Time.timeScale = 0f;
 		if (!joystickInput)
 		{
 			joystickInput = FindObjectOfType<JoystickInputModulesHelper>();
@@ -139,6 +138,7 @@ public class MenuStarter : MonoBehaviour
 			item.SetActive(false);
 		}
 
+		sources.Clear();
 		sources.AddRange(UnityEngine.Object.FindObjectsOfType<AudioSource>());
 		// Only sources that were playing are paused, so silent ones stay stopped on resume.
 		sources.RemoveAll(s => !s.isPlaying);

@@ -43,6 +43,13 @@ public class J17PauseMenuTests : EngineTest
         g.SetActive(true);
         Host.Step();
         Assert.True(jh.joystickInput.enabled);
+        KickStarter.stateHandler.SetACState(false);
+        Host.SetButton("Menu", true);
+        Host.Step();
+        Host.SetButton("Menu", false);
+        Host.Step();
+        Assert.Equal(1f, Time.timeScale);
+        KickStarter.stateHandler.SetACState(true);
 
         Host.SetButton("Menu", true);
         Host.Step();
@@ -64,6 +71,7 @@ public class J17PauseMenuTests : EngineTest
         Assert.Equal(CursorDisplay.Never, KickStarter.cursorManager.cursorDisplay);
         Assert.True(hud.activeSelf && radio.activeSelf && music.isPlaying && KickStarter.dialog.enabled);
         Assert.False(off.activeSelf || ms.pauseMenu.activeSelf);
+        Object.Destroy(music.gameObject);
         Host.Run(0.22f);
         Assert.False(KickStarter.stateHandler.isACDisabled || ms.blurCanvas.activeSelf);
         Assert.Equal(0f, ms.blur._blurIterations, 3);

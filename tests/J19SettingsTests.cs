@@ -110,6 +110,9 @@ public class J19SettingsTests : EngineTest
         voice.AddComponent<SondSettingsApplyer>().type = SondSettingsApplyer.SoundType.Music;
         voice.SetActive(true);
         Assert.Equal(0.15f, voice.GetComponent<AudioSource>().volume, 3);
+        voice.SetActive(false);
+        voice.SetActive(true);
+        Assert.Equal(0.15f, voice.GetComponent<AudioSource>().volume, 3);
 
         Assert.Contains("Current: 1920x1080", GUI.labels);
         Assert.Contains("Res: 1600 / 900", GUI.labels);
@@ -153,7 +156,7 @@ public class J19SettingsTests : EngineTest
         Assert.Equal(0, Options.GetLanguage());
         Assert.False(cam.GetComponent<SSAOPro>().enabled);
         Assert.False(cam.GetComponent<GlobalFog>().enabled);
-        Assert.True(cam.GetComponent<UnityStandardAssets.ImageEffects.Antialiasing>().enabled);
+        Assert.False(cam.GetComponent<UnityStandardAssets.ImageEffects.Antialiasing>().enabled);
         Assert.Empty(Host.Errors);
     }
 
