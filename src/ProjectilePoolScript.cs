@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The pool only grows. Any inactive projectile counts as free, and none is ever destroyed.
+/// The pool grows on demand and never destroys a projectile itself. Any inactive projectile counts
+/// as free.
 /// </summary>
 public class ProjectilePoolScript : MonoBehaviour
 {
@@ -25,9 +26,10 @@ public class ProjectilePoolScript : MonoBehaviour
     public GameObject GetProjectile()
     {
         GameObject projectile = null;
+        // A projectile destroyed with an object it was stuck to leaves the pool.
+        projectiles.RemoveAll(p => p == null);
 
-        // The first projectile whose own active flag is off is reused, even if it still sits under
-        // another parent.
+        // The first projectile whose own active flag is off is reused.
         foreach (var projectileGO in projectiles)
         {
             if (!projectileGO.activeSelf)

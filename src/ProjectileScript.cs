@@ -154,6 +154,8 @@ public class ProjectileScript : MonoBehaviour
     private void DisableProjectile()
     {
         muzzle.SetActive(false);
+        // Detached, so it is not destroyed with the object it hit while it waits in the pool.
+        transform.SetParent(null);
         // Clearing subscribers here stops the next user of this pooled projectile from inheriting
         // old handlers.
         TargetHitEvent = null;

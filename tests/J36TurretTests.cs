@@ -106,6 +106,11 @@ public class J36TurretTests : EngineTest
         Host.Run(0.2f);
         Assert.True(anim.GetBool("Retract"));
         Assert.Equal(new Color(0, 0, 1), spot.color);
+        Object.Destroy(target);
+        Set(t, "target", target = J32HoverMachineTests.Box("Target", new Vector3(3, 1, 10), Vector3.one));
+        target.layer = 9;
+        Host.Run(1.3f);
+        Assert.Equal(3, Shots());
         Assert.Empty(Host.Errors);
     }
 
