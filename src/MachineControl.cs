@@ -524,9 +524,9 @@ public class MachineControl : MonoBehaviour
 				return;
 			}
 
-			// lastGround is never updated after that first hit, so dY is measured against the
-			// first ground point.
+			// dY is the ground's rise since the previous frame's hit.
 			float dY = hit.point.y - lastGround.Value.y;
+			lastGround = hit.point;
 
 			float curHeight = transform.position.y - hit.point.y;
 			// The hover force is 2 at zero height and 0 at Height, clamped to [0, 3]. For example,

@@ -95,6 +95,22 @@ public class J32HoverMachineTests : EngineTest
     }
 
     [Fact]
+    public void ClimbsBackAfterAStepUpNoFasterThanTheHover()
+    {
+        Scene(new Vector3(3, 0, 140));
+        m.Height = 10;
+        Host.Run(1f);
+        GameObject.Find("Ground").transform.position += Vector3.up * 6;
+        Host.Step();
+        for (int i = 0; i < 100; i++)
+        {
+            float y = m.transform.position.y;
+            Host.Step();
+            Assert.True(m.transform.position.y - y < 0.2001f);
+        }
+    }
+
+    [Fact]
     public void SteersWithinMaxShiftInvertedWhenInverseWithBorders()
     {
         Scene(new Vector3(3, 0, 140));
