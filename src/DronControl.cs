@@ -299,6 +299,7 @@ public class DronControl : MonoBehaviour {
 				return;
 			}
 			float downSpeed = hit.point.y - lastGround.Value.y;
+			lastGround = hit.point;
 
 			float dist = hit.distance;
 			// The spring is 2 at zero distance and 0 at Height, then clamped to 0–3. For example,

@@ -85,6 +85,22 @@ public class J33DroneTests : EngineTest
     }
 
     [Fact]
+    public void ClimbsBackAfterAStepUpNoFasterThanTheHover()
+    {
+        Scene(-9);
+        d.Height = 10;
+        Host.Run(1f);
+        GameObject.Find("Ground").transform.position += Vector3.up * 4;
+        Host.Step();
+        for (int i = 0; i < 100; i++)
+        {
+            float y = d.transform.position.y;
+            Host.Step();
+            Assert.True(d.transform.position.y - y < 0.2001f);
+        }
+    }
+
+    [Fact]
     public void LeadsAMovingTargetSoAStillOneIsMissed()
     {
         Scene(-40);
