@@ -12,9 +12,8 @@ public class AircraftObstacle : MonoBehaviour
 				if(coll.tag == "Player")
 				{
 						AircraftMovement aircraftMovement = coll.gameObject.GetComponent<AircraftMovement>();
-				        // Speed is never restored and may go to zero or negative after repeated
-				        // hits.
-				        aircraftMovement.forwardSpeed -= slowdown;
+				        // Speed is never restored, and it stops at zero rather than turning back.
+				        aircraftMovement.forwardSpeed = Mathf.Max(aircraftMovement.forwardSpeed - slowdown, 0f);
 		
 						if(particles)
 						{

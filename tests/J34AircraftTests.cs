@@ -49,5 +49,10 @@ public class J34AircraftTests : EngineTest
         rock.transform.position = new Vector3(0, 5, 30);
         Host.Run(2f);
         Assert.Equal(6f, a.forwardSpeed);
+        a.tag = "Player";
+        o.slowdown = 20;
+        rock.transform.position = new Vector3(0, 5, 40);
+        Host.Run(1.5f);
+        Assert.Equal(0f, a.forwardSpeed);
     }
 }
