@@ -31,11 +31,10 @@ public class HoverCarMovement : MonoBehaviour
         Physics.Raycast(ray, out hitinfo);
 
                 // Height error times 3 per second eases toward target, e.g. 2 units low rises 6
-                // units per second. Forward uses the local negative z axis and is not scaled by
-                // deltaTime.
-                transform.Translate(0f, (targetHeight - hitinfo.distance) * deltaTime * 3f, -trttl * forwardSpeed);
+                // units per second. Forward uses the local negative z axis.
+                transform.Translate(0f, (targetHeight - hitinfo.distance) * deltaTime * 3f, -trttl * forwardSpeed * deltaTime);
 
-                transform.Rotate(0f, ctrlX* rotateSpeed, 0f);
+                transform.Rotate(0f, ctrlX* rotateSpeed * deltaTime, 0f);
 
                 anim.SetFloat("LeftRight", ctrlX);
     }

@@ -15,8 +15,8 @@ public class J35HoverCarAndTrackTests : EngineTest
         Host.SetAxis("Horizontal", 0.5f);
         Host.SetAxis("Throttle", 1);
         Host.Step();
-        Assert.Equal(new Vector3(0, 2.18f, -10), g.transform.position);
-        Assert.Equal(2.5f, g.transform.eulerAngles.y, 3);
+        Assert.True(Vector3.Distance(new Vector3(0, 2.18f, -0.2f), g.transform.position) < 1e-5f);
+        Assert.Equal(0.05f, g.transform.eulerAngles.y, 3);
         Assert.Equal(0.5f, car.anim.GetFloat("LeftRight"));
         Host.SetAxis("Horizontal", 0);
         Host.SetAxis("Throttle", 0);
