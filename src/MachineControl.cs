@@ -77,7 +77,8 @@ public class MachineControl : MonoBehaviour
 
 	public AudioClip[] HitSounds;
 
-	bool _isMove = true;
+	// Init starts the move once the spline is built.
+	bool _isMove;
 	bool _isJumpEnable = true;
 	bool _isControl = true;
 	public bool Inverse;
