@@ -24,6 +24,7 @@ public class DronControl : MonoBehaviour {
 
 	}
 	Sound _dronAudio;
+	bool _soundsStopped;
 	public void Start ()
 	{
 		_dronAudio = GetComponent<Sound>();
@@ -56,6 +57,11 @@ public class DronControl : MonoBehaviour {
 	{
 		_isStart = true;
 		StartCoroutine(FireCoroutine());
+		if(_soundsStopped)
+		{
+			_soundsStopped = false;
+			StartCoroutine(PlaySounds());
+		}
 		foreach(GameObject muzzle in SpawnPoints)
 		{
 			muzzle.SetActive(false);
@@ -75,8 +81,9 @@ public class DronControl : MonoBehaviour {
 			Destroy(go);
 		}
 		Pool.Clear();
-		// Stopping all coroutines also ends PlaySounds, and StartDron does not restart it.
+		// Stopping all coroutines also ends PlaySounds, so StartDron starts it again.
 		StopAllCoroutines();
+		_soundsStopped = true;
 		foreach(GameObject muzzle in SpawnPoints)
 		{
 			muzzle.SetActive(false);
@@ -96,6 +103,7 @@ public class DronControl : MonoBehaviour {
 		}
 		Pool.Clear();
 		StopAllCoroutines();
+		_soundsStopped = true;
 		_dronAudio.Stop();
 	}
 
