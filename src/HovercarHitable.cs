@@ -36,14 +36,19 @@ public class HovercarHitable : MonoBehaviour {
 		foreach(GameObject go in ParticlesInjurie)
 		{
 			go.SetActive(false);
-			injuries = 0;
 		}
+		injuries = 0;
 		_currentParticle = 1;
     }
 
 
    public void Hit(int dmg)
    {
+	   // Once dead, further hits change nothing.
+	   if(injuries >= this.health)
+	   {
+		   return;
+	   }
 	   injuries+=dmg;
 	   if(!PartcileByPercentOrHit)
 	   {
@@ -61,7 +66,6 @@ public class HovercarHitable : MonoBehaviour {
 	   
 		if(injuries >= this.health)
 	   {
-			// Die is not guarded, so every hit at or over health plays the death cutscene again.
 			Die();
 	   }
 	   if(OnHitCutscene != null)
