@@ -72,8 +72,8 @@ public class TrackBorders : MonoBehaviour
 			Vector3 posOn = spline.Move(ref _tf, ref dir, step * i, CurvyClamping.Loop);
 			Vector3 curTan = spline.GetTangentFast(_tf);
 
-			// _tf is reset from arc length each iteration, because Move advances it by reference.
-			_tf = spline.DistanceToTF(step * i);
+			// _tf is reset to the start each iteration, because Move advances it by reference.
+			_tf = 0f;
 
 			if(_tf > 1)
 			{
