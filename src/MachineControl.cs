@@ -77,7 +77,8 @@ public class MachineControl : MonoBehaviour
 
 	public AudioClip[] HitSounds;
 
-	bool _isMove = true;
+	// Init starts the move once the spline is built.
+	bool _isMove;
 	bool _isJumpEnable = true;
 	bool _isControl = true;
 	public bool Inverse;
@@ -524,9 +525,9 @@ public class MachineControl : MonoBehaviour
 				return;
 			}
 
-			// lastGround is never updated after that first hit, so dY is measured against the
-			// first ground point.
+			// dY is the ground's rise since the previous frame's hit.
 			float dY = hit.point.y - lastGround.Value.y;
+			lastGround = hit.point;
 
 			float curHeight = transform.position.y - hit.point.y;
 			// The hover force is 2 at zero height and 0 at Height, clamped to [0, 3]. For example,
