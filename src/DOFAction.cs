@@ -55,17 +55,17 @@ public class DOFAction : AC.Action
         float startBlurSize = dof.maxBlurSize;
 
         GoTween tween = new GoTween(dof, time, new GoTweenConfig()
-                                    .onUpdate(tween => 
+                                    .onUpdate(t => 
                                     {
                                         // Elapsed over duration. For example, 0.25 s into a 1 s
                                         // tween gives 0.25, a quarter of the way to each target.
-                                        float ratio = tween.totalElapsedTime / tween.totalDuration;
+                                        float ratio = t.totalElapsedTime / t.totalDuration;
 
                                         dof.aperture = Mathf.Lerp(startAperture, aperture, ratio);
                                         dof.focalLength = Mathf.Lerp(startFocal, distance, ratio);
                                         dof.focalSize = Mathf.Lerp(startFocalSize, focalSize, ratio);
                                         dof.maxBlurSize = Mathf.Lerp(startBlurSize, maxBlurSize, ratio);
-                                    }), tween => 
+                                    }), t => 
                               {
                                         // Writes the exact targets so the end state does not
                                         // depend on the last update's ratio.
@@ -73,7 +73,7 @@ public class DOFAction : AC.Action
                                         dof.focalLength = distance;
                                         dof.maxBlurSize = maxBlurSize;
 
-                                        Go.removeTween(tween);
+                                        Go.removeTween(t);
                                         isRunning = false;
                               });
 

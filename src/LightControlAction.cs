@@ -72,11 +72,11 @@ public class LightControlAction : AC.Action
         // Go.instance is only a target placeholder. All values are written by hand in onUpdate,
         // not by a tweened property.
         GoTween tween = new GoTween(Go.instance, time, new GoTweenConfig()
-                                    .onUpdate(tween => 
+                                    .onUpdate(t => 
                                     {
                                         // For example, with time 2 and 0.5 s elapsed the ratio is
                                         // 0.25, so intensity 0.4 to 1.0 reads 0.55.
-                                        float ratio = tween.totalElapsedTime / tween.totalDuration;
+                                        float ratio = t.totalElapsedTime / t.totalDuration;
 
                                         if (changeIntensity)
                                         {
@@ -110,7 +110,7 @@ public class LightControlAction : AC.Action
                                                 light.color = Color.Lerp(startColor, newColor, ratio);
                                             }
                                         }
-                                    }), tween => 
+                                    }), t => 
                                     {
                                         // Writes the exact targets at completion so the final
                                         // frame does not depend on the last update's ratio.
@@ -146,7 +146,7 @@ public class LightControlAction : AC.Action
                                             }
                                         }
 
-                                        Go.removeTween(tween);
+                                        Go.removeTween(t);
                                     });
 
         Go.addTween(tween);

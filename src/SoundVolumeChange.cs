@@ -27,9 +27,9 @@ public class SoundVolumeChange : AC.Action
         // floatProp tweens AudioSource.volume by name, from its current value to newVolume. Run
         // returns 0, so the fade continues after the action list moves on.
         GoTween tween = new GoTween(sound, time, new GoTweenConfig()
-                                         .floatProp("volume", newVolume), tween => 
+                                         .floatProp("volume", newVolume), t => 
                  {
-                            Go.removeTween(tween);
+                            Go.removeTween(t);
          });
          Go.addTween(tween);
          tween.play();

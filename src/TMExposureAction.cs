@@ -34,19 +34,19 @@ public class TMExposureAction : AC.Action
         float startexposure = dof.exposureAdjustment;
 
         GoTween tween = new GoTween(dof, time, new GoTweenConfig()
-                                    .onUpdate(tween =>
+                                    .onUpdate(t =>
                                     {
                                         // For example, fading 1.0 to 2.0 over 1 s reads 1.25 at
                                         // 0.25 s.
-                                        float ratio = tween.totalElapsedTime / tween.totalDuration;
+                                        float ratio = t.totalElapsedTime / t.totalDuration;
 
                                         dof.exposureAdjustment = Mathf.Lerp(startexposure, targetValue, ratio);
-                                    }), tween =>
+                                    }), t =>
                               {
                                   // Writes the exact target at completion so the result does not
                                   // depend on the last update's ratio.
                                   dof.exposureAdjustment = targetValue;
-                                  Go.removeTween(tween);
+                                  Go.removeTween(t);
                               });
 
         Go.addTween(tween);
