@@ -69,6 +69,9 @@ public class J41CharactersTests : EngineTest
         character.angleToTargetLeft = 3;
         Host.Step();
         Assert.True(character.canMove);
+        animator.Play("Turn", 0, 0);
+        animator.Play("Idle");
+        Assert.True(character.canMove);
         Assert.Empty(Host.Errors);
     }
 }

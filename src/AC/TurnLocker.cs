@@ -44,8 +44,9 @@ namespace AC
 		{
 			if(character)
 			{
-				// Turn speed is restored, but canMove stays as OnStateUpdate last left it.
+				// Turn speed is restored and movement is unlocked.
 				character.turnSpeed = turnSpeedCache;
+				character.canMove = true;
 			}
 		}
 	}
