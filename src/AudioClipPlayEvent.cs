@@ -26,9 +26,9 @@ public class AudioClipPlayEvent : MonoBehaviour {
 
     public void PlayClipMulti(AnimationEvent evnt) {
         var num = evnt.intParameter;
-        // The source index comes from the string parameter. Convert.ToInt32 gives 0 for null and
-        // throws on non-numeric text.
-        var sourceNum = Convert.ToInt32(evnt.stringParameter);
+        // The source index comes from the string parameter. An empty one means source 0, and
+        // non-numeric text throws.
+        var sourceNum = string.IsNullOrEmpty(evnt.stringParameter) ? 0 : Convert.ToInt32(evnt.stringParameter);
 
         if (num >= 0 && num < clips.Length) {
             if (sourceNum >= 0 && sourceNum < multiSources.Length) {

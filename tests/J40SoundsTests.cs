@@ -31,6 +31,8 @@ public class J40SoundsTests : EngineTest
         hero.SendMessage("PlayClipMulti", new AnimationEvent { intParameter = 1, stringParameter = "1" });
         Assert.Equal("woodR", events.multiSources[1].clip.name);
         Assert.True(events.multiSources[1].isPlaying);
+        hero.SendMessage("PlayClipMulti", new AnimationEvent());
+        Assert.Equal("woodL", events.multiSources[0].clip.name);
         events.PlayClip(2);
         Assert.Contains("Error: Clip 2 is not in array", Debug.messages);
 

@@ -20,7 +20,7 @@ namespace UnityEngine
     public class AnimationEvent
     {
         public int intParameter;
-        public string stringParameter;
+        public string stringParameter = "";
     }
 
     public class StateMachineBehaviour : Object
