@@ -56,6 +56,7 @@ public class EmissionCurveAnimation : MonoBehaviour {
                     break;
 
                 case AnimationLoopMode.PingPong:
+                    timer = Mathf.Clamp(timer, 0, duration);
                     direction *= -1;
                     break;
                 case AnimationLoopMode.Loop:

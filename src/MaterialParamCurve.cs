@@ -53,6 +53,7 @@ public class MaterialParamCurve : CurveAnimation {
                         break;
 
                     case AnimationLoopMode.PingPong:
+                        elapsedTime = Mathf.Clamp(elapsedTime, 0, time);
                         direction *= -1;
                         break;
                     case AnimationLoopMode.Loop:

@@ -69,6 +69,11 @@ public class J38CurveAnimationTests : EngineTest
         Assert.Equal(2f, intensity.lights[0].intensity, 0.01f);
         Assert.Equal(0f, image.color.a, 0.01f);
         Assert.Equal(0.65f, fade.Image.color.a, 0.01f);
+        emission.mode = AnimationLoopMode.PingPong;
+        Host.Step(1f);
+        Host.Run(0.04f);
+        Assert.Equal(0.08f, r.material.GetFloat("_Amount"), 0.01f);
+        Assert.Equal(0.04f, r.material.GetColor("_EmissionColor").r, 0.01f);
         Assert.Empty(Host.Errors);
     }
 }
