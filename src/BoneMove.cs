@@ -18,7 +18,7 @@ public class BoneMove : MonoBehaviour {
 	
 	void LateUpdate () {
 		// In LateUpdate, after animation, the bone follows the forearm plus that offset.
-		rot = forearm.localRotation * delta;
+		rot = delta * forearm.localRotation;
 		bone.localRotation = rot;
 	}
 	

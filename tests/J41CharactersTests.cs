@@ -54,7 +54,7 @@ public class J41CharactersTests : EngineTest
         Assert.True((head.headBone.up - (cup.transform.position - head.headBone.position).normalized).magnitude < 0.001f);
         Assert.Equal(cup.transform.position, hand.ik.solver.IKPosition);
         Assert.Equal(0.5f, hand.ik.solver.IKPositionWeight, 0.001f);
-        Assert.True(Quaternion.Angle(Quaternion.Euler(20, 0, 0) * Quaternion.Euler(0, 0, 30), hand.moveFix.bone.localRotation) < 0.01f);
+        Assert.True(Quaternion.Angle(Quaternion.Euler(0, 0, 30) * Quaternion.Euler(20, 0, 0), hand.moveFix.bone.localRotation) < 0.01f);
 
         animator.Play("Turn");
         Host.Step();
