@@ -71,6 +71,7 @@ public class DOFAction : AC.Action
                                         // depend on the last update's ratio.
                                         dof.aperture = aperture;
                                         dof.focalLength = distance;
+                                        dof.focalSize = focalSize;
                                         dof.maxBlurSize = maxBlurSize;
 
                                         Go.removeTween(t);
