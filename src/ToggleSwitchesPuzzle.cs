@@ -165,10 +165,10 @@ public class ToggleSwitchesPuzzle : BasePuzzle
         Toggle(index);
         // Toggles add up, so a switch listed twice, or the clicked switch listing itself, ends up
         // unchanged.
-        int[] curPassword = curInfluences[index];
-        for (int i = 0; i < curPassword.Length; i++)
+        int[] influences = curInfluences[index];
+        for (int i = 0; i < influences.Length; i++)
         {
-            Toggle(curPassword[i]);
+            Toggle(influences[i]);
         }
         // The buttons stay locked for switchDelay while the tween plays, and the colours and win
         // check wait that long too; a win still waiting is called off until that check.
