@@ -13,8 +13,7 @@ public class LooseDialog : MonoBehaviour
     {
         if (gameLogic is BasePuzzle)
         {
-            var l = gameLogic;
-            l.onLose += @static =>
+            gameLogic.onLose += puzzle =>
             {
                 gameObj.SetActive(false);
                 gameObject.SetActive(true);
