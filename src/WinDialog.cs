@@ -10,8 +10,7 @@ public class WinDialog : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		if (gameLogic is BasePuzzle) {
-			var l = gameLogic;
-			l.onWin += @static => {
+			gameLogic.onWin += puzzle => {
 				gameObj.SetActive(false);
 				gameObject.SetActive(true);
 
