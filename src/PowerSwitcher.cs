@@ -37,10 +37,10 @@ public class PowerSwitcher : MonoBehaviour {
         }
         else if (state != defaultState)
         {
-            var l = enabled;
+            var wasEnabled = enabled;
             enabled = true;
             Switch();
-            enabled = l;
+            enabled = wasEnabled;
         }
     }
 
