@@ -38,9 +38,8 @@ public class PasswordPuzzle : BasePuzzle
         password = string.Empty;
         for (int i = 0; i < symbols; i++)
         {
-            var password1 = i;
             // vars must hold at least symbols entries or this indexing throws.
-            var gVar = AC.KickStarter.localVariables.localVars.FirstOrDefault(e => e.label == vars[password1]);
+            var gVar = AC.KickStarter.localVariables.localVars.FirstOrDefault(e => e.label == vars[i]);
             if (gVar != null)
             {
                 password += gVar.val;
@@ -57,8 +56,7 @@ public class PasswordPuzzle : BasePuzzle
         currentPas.text = string.Empty;
         for (int i = 0; i < symbols; i++)
         {
-            var password1 = i;
-            var gVar = AC.KickStarter.localVariables.localVars.FirstOrDefault(e => e.label == vars[password1]);
+            var gVar = AC.KickStarter.localVariables.localVars.FirstOrDefault(e => e.label == vars[i]);
             if (gVar != null)
             {
                 password += gVar.val;
