@@ -66,9 +66,7 @@ public class SoundSearcher : BasePuzzle
 
             targetSound.sound.volume = targetSound.volumeCurve.Evaluate(progressValue)*volumeMul;
 
-            var pos = view.localPosition;
-            pos = Vector3.Lerp(minX, maxX, progressValue);
-            view.localPosition = pos;
+            view.localPosition = Vector3.Lerp(minX, maxX, progressValue);
         }
     }
 
