@@ -136,12 +136,12 @@ public class InteractionMenu : MonoBehaviour
 	{
 		// Use buttons come first, then inventory buttons only for items the player holds, so slot
 		// order matches the gamepad mapping.
-		var l = currentHotspot.useButtons;
-		var l2 = currentHotspot.invButtons;
+		var useButtons = currentHotspot.useButtons;
+		var invButtons = currentHotspot.invButtons;
 
 		allButtons.Clear();
-		allButtons.AddRange(l);
-		foreach (var invBtn in l2)
+		allButtons.AddRange(useButtons);
+		foreach (var invBtn in invButtons)
 		{
 			if (KickStarter.runtimeInventory.localItems.Any(e=>e.id == invBtn.invID))
 			{
