@@ -67,10 +67,10 @@ public class MailList : MonoBehaviour
 
 	public void GenerateView()
 	{
-		var ch = content.GetComponentsInChildren<RectTransform>().Where(e=>e != content);
-		foreach (var item0 in ch)
+		var children = content.GetComponentsInChildren<RectTransform>().Where(e=>e != content);
+		foreach (var child in children)
 		{
-			Destroy(item0.gameObject);
+			Destroy(child.gameObject);
 		}
 		// Only the first mailsCount mails are shown, newest first.
 		for (int i = 0; i < Mathf.Min(mailsCount, mails.Count); i++)
