@@ -181,16 +181,16 @@ public class GameSettings : MonoBehaviour
     {
         get
         {
-            var resulution = System.Array.IndexOf(Screen.resolutions, Screen.currentResolution);
-            if (resulution < 0)
+            var index = System.Array.IndexOf(Screen.resolutions, Screen.currentResolution);
+            if (index < 0)
             {
                 // If the current resolution is not in the supported list, the largest entry is
                 // forced in full screen and its index returned.
                 var res = Screen.resolutions[Screen.resolutions.Length - 1];
                 Screen.SetResolution(res.width, res.height, true);
-                resulution = Screen.resolutions.Length - 1;
+                index = Screen.resolutions.Length - 1;
             }
-            return resulution;
+            return index;
         }
         set
         {
