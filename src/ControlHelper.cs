@@ -61,8 +61,7 @@ public class ControlHelper : MonoBehaviour {
     public static bool HaveJoystick()
     {
         string[] names = Input.GetJoystickNames();
-        bool have = Array.Exists(names, n => !string.IsNullOrEmpty(n));
-        return have;
+        return Array.Exists(names, n => !string.IsNullOrEmpty(n));
     }
 
     public static void SetCursorState(bool state)
