@@ -125,8 +125,6 @@ public class SavingManager
 
     public static void Save()
     {
-        string path = GetPath();
-
         var data = CollectSavingData();
         string dataText = Serializer.SerializeObjectBinary( data );
         // Any previous save is overwritten.
