@@ -13,8 +13,8 @@ public class ApplyBtnCall : MonoBehaviour
 		if (Input.GetButtonDown("Apply") && applybtn)
 		{
 			// A submit event for the button, built from the current event system.
-			var pointer = new BaseEventData(FindObjectOfType<EventSystem>());
-			applybtn.OnSubmit(pointer);
+			var eventData = new BaseEventData(FindObjectOfType<EventSystem>());
+			applybtn.OnSubmit(eventData);
 		}
 	}
 }
