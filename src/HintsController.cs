@@ -21,8 +21,8 @@ public class HintsController : MonoBehaviour {
 	{
 		if(!instance)
 		{
-			var req = new GameObject("HintsController");
-			instance = req.AddComponent<HintsController>();
+			var go = new GameObject("HintsController");
+			instance = go.AddComponent<HintsController>();
 		}
 		instance.AddHint(obj, delay);
 	}
@@ -31,8 +31,8 @@ public class HintsController : MonoBehaviour {
 	{
 		if(!instance)
 		{
-			var req = new GameObject("HintsController");
-			instance = req.AddComponent<HintsController>();
+			var go = new GameObject("HintsController");
+			instance = go.AddComponent<HintsController>();
 		}
 		instance.CancelHint(obj);
 	}
