@@ -123,8 +123,7 @@ public class MenuStarter : MonoBehaviour
 		// Only objects active now are recorded, so closing does not activate ones that were
 		// already off.
 		namedDisableObjects.Clear();
-		var tds = toDisableOnMenu.Where(e => e.activeInHierarchy);
-		namedDisableObjects.AddRange(tds);
+		namedDisableObjects.AddRange(toDisableOnMenu.Where(e => e.activeInHierarchy));
 		foreach (var item in objectsToOffNames)
 		{
 			var obj = GameObject.Find(item);
