@@ -63,14 +63,12 @@ namespace UnityStandardAssets.Utility
 			float wantedRotationAngle = target.eulerAngles.y + (inverse?180:0);
 			float wantedHeight = target.position.y + height;
 
-			// Despite the name, this holds the camera's current Y position, which is damped toward
-			// wantedHeight.
-			float currentRotationAngle = transform.position.y;
+			float currentHeight = transform.position.y;
 
 			curAngelY = Mathf.LerpAngle(curAngelY, wantedRotationAngle, rotationDamping * Time.deltaTime);
 
 			// Damp the height
-			currentRotationAngle = Mathf.Lerp(currentRotationAngle, wantedHeight, heightDamping * Time.deltaTime);
+			currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
 
 			// Convert the angle into a rotation
 			Quaternion currentRotation = Quaternion.Euler(0, curAngelY + _currentAngleRoate, 0);
@@ -81,7 +79,7 @@ namespace UnityStandardAssets.Utility
 			transform.position -= currentRotation * Vector3.forward*distance;
 
 			// Set the height of the camera
-			transform.position = new Vector3(transform.position.x, currentRotationAngle, transform.position.z);
+			transform.position = new Vector3(transform.position.x, currentHeight, transform.position.z);
 
 			// Always look at the target
 			transform.LookAt(viewTarget);
