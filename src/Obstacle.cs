@@ -31,11 +31,11 @@ public class Obstacle : MonoBehaviour
 			dron.HitObstacle(NewSideSpeed, SpeedDown, transform);
 		}
 
-		HovercarHitable hincarHit = other.GetComponent<HovercarHitable>();
+		HovercarHitable hittable = other.GetComponent<HovercarHitable>();
 
-		if(hincarHit)
+		if(hittable)
 		{
-			hincarHit.Hit(damage);
+			hittable.Hit(damage);
 		}
 	}
 
