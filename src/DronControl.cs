@@ -353,8 +353,8 @@ public class DronControl : MonoBehaviour {
 	
 	public void HitObstacle(float sideSpeed, float speedDown, Transform positionObstacle)
 	{
-		bool isRight = Vector3.Dot(positionObstacle.position - this.transform.position, this.transform.right) < 0;
-		_curSideSpeed = (isRight ? 1 : -1) * sideSpeed;
+		bool isLeft = Vector3.Dot(positionObstacle.position - this.transform.position, this.transform.right) < 0;
+		_curSideSpeed = (isLeft ? 1 : -1) * sideSpeed;
 		
 	}
 
