@@ -196,9 +196,9 @@ public class DronControl : MonoBehaviour {
 	void ProccessMove()
 	{
 		float dist = Vector3.Distance(this.transform.position,Target.transform.position);
-		var newRot = Target.transform.position;
-		newRot.y = this.transform.position.y;
-		this.transform.LookAt(newRot);
+		var lookPoint = Target.transform.position;
+		lookPoint.y = this.transform.position.y;
+		this.transform.LookAt(lookPoint);
 		if(dist > FollowDistance)
 		{
 			// Chases at 5 above the target's top speed. Inside half the follow distance it stops
