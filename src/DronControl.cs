@@ -250,7 +250,7 @@ public class DronControl : MonoBehaviour {
 		GameObject proj;
 		if(Pool.Count == 0)
 		{
-			proj = GameObject.Instantiate(PrefabProjectile) as GameObject;
+			proj = GameObject.Instantiate(PrefabProjectile);
 		}else
 		{
 			// Pooled projectiles are reused in first-in, first-out order.
