@@ -422,10 +422,10 @@ public class MachineControl : MonoBehaviour
 		Vector2 anchor2 = new Vector2(anchor.x, anchor.z);
 		Vector2 currentShift2 = new Vector2(transform.position.x, transform.position.z);
 		Vector3 currentShift3 = new Vector3(transform.position.x, anchor.y, transform.position.z);
-		bool isRight = Vector3.Cross(anchorTangent, currentShift3 - anchor).y < 0;
+		bool isLeft = Vector3.Cross(anchorTangent, currentShift3 - anchor).y < 0;
 		float dis = Vector2.Distance(currentShift2, anchor2);
 		float currentShift = dis;
-		if (isRight)
+		if (isLeft)
 		{
 			currentShift = -currentShift;
 		}
@@ -434,7 +434,7 @@ public class MachineControl : MonoBehaviour
 		// ForceShift from the curve. Because axis is always ±1, it oscillates around that target.
 		if (!_isControl && _forceShift)
 		{
-			if((dis * (isRight?-1:1)) < ForceShift)
+			if((dis * (isLeft?-1:1)) < ForceShift)
 			{
 				axis = 1;
 			}
@@ -449,7 +449,7 @@ public class MachineControl : MonoBehaviour
 		// pointing back toward the curve is still allowed.
 		if ((MaxShift - Mathf.Abs(currentShift)) < 0.5f)
 		{
-			if(((axis < 0) && isRight) || ((axis > 0) && !isRight))
+			if(((axis < 0) && isLeft) || ((axis > 0) && !isLeft))
 			{
 				axis = 0;
 			}
@@ -462,7 +462,7 @@ public class MachineControl : MonoBehaviour
 		// outward side speed is zeroed.
 		if(_forceMaxShist && (dis > MaxShift))
 		{
-			if ((isRight && (_curSideSpeed < 0)) || (!isRight && (_curSideSpeed > 0)))
+			if ((isLeft && (_curSideSpeed < 0)) || (!isLeft && (_curSideSpeed > 0)))
 			{
 				_curSideSpeed = 0;
 			}
