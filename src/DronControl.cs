@@ -196,9 +196,9 @@ public class DronControl : MonoBehaviour {
 	void ProccessMove()
 	{
 		float dist = Vector3.Distance(this.transform.position,Target.transform.position);
-		var newRot = Target.transform.position;
-		newRot.y = this.transform.position.y;
-		this.transform.LookAt(newRot);
+		var lookPoint = Target.transform.position;
+		lookPoint.y = this.transform.position.y;
+		this.transform.LookAt(lookPoint);
 		if(dist > FollowDistance)
 		{
 			// Chases at 5 above the target's top speed. Inside half the follow distance it stops
@@ -250,7 +250,7 @@ public class DronControl : MonoBehaviour {
 		GameObject proj;
 		if(Pool.Count == 0)
 		{
-			proj = GameObject.Instantiate(PrefabProjectile) as GameObject;
+			proj = GameObject.Instantiate(PrefabProjectile);
 		}else
 		{
 			// Pooled projectiles are reused in first-in, first-out order.
@@ -353,8 +353,8 @@ public class DronControl : MonoBehaviour {
 	
 	public void HitObstacle(float sideSpeed, float speedDown, Transform positionObstacle)
 	{
-		bool isRight = Vector3.Dot(positionObstacle.position - this.transform.position, this.transform.right) < 0;
-		_curSideSpeed = (isRight ? 1 : -1) * sideSpeed;
+		bool isLeft = Vector3.Dot(positionObstacle.position - this.transform.position, this.transform.right) < 0;
+		_curSideSpeed = (isLeft ? 1 : -1) * sideSpeed;
 		
 	}
 
