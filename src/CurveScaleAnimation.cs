@@ -14,7 +14,7 @@ public class CurveScaleAnimation : CurveAnimation {
 
     public float time = 1f;
 
-    Vector3 initialPos;
+    Vector3 initialScale;
 
     /// <summary>
     /// Initialize on Awake (only if Needed)
@@ -42,7 +42,7 @@ public class CurveScaleAnimation : CurveAnimation {
 
     void Init() {
         timer = 0;
-        initialPos = localScale;
+        initialScale = localScale;
     }
 
     [ContextMenu("Play")]
@@ -97,7 +97,7 @@ public class CurveScaleAnimation : CurveAnimation {
 
         }
         else {
-            localScale = initialPos + new Vector3(
+            localScale = initialScale + new Vector3(
                 xCurve.Evaluate(t),
                 yCurve.Evaluate(t),
                 zCurve.Evaluate(t)
