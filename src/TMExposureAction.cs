@@ -18,34 +18,34 @@ public class TMExposureAction : AC.Action
     public override float Run()
     {
         // Every Tonemapping in the scene is driven to the same exposure over the same time.
-        Tonemapping[] dofs = UnityEngine.Object.FindObjectsOfType<Tonemapping>();
-        foreach (var dof in dofs)
+        Tonemapping[] tonemappings = UnityEngine.Object.FindObjectsOfType<Tonemapping>();
+        foreach (var tonemapping in tonemappings)
         {
-            SetupDOF(dof);
+            SetupTonemapping(tonemapping);
         }
 
         return 0.0f;
     }
 
-    private void SetupDOF(Tonemapping dof)
+    private void SetupTonemapping(Tonemapping tonemapping)
     {
         // Read per component when the action runs, so each fade starts from that camera's current
         // exposure.
-        float startexposure = dof.exposureAdjustment;
+        float startexposure = tonemapping.exposureAdjustment;
 
-        GoTween tween = new GoTween(dof, time, new GoTweenConfig()
+        GoTween tween = new GoTween(tonemapping, time, new GoTweenConfig()
                                     .onUpdate(t =>
                                     {
                                         // For example, fading 1.0 to 2.0 over 1 s reads 1.25 at
                                         // 0.25 s.
                                         float ratio = t.totalElapsedTime / t.totalDuration;
 
-                                        dof.exposureAdjustment = Mathf.Lerp(startexposure, targetValue, ratio);
+                                        tonemapping.exposureAdjustment = Mathf.Lerp(startexposure, targetValue, ratio);
                                     }), t =>
                               {
                                   // Writes the exact target at completion so the result does not
                                   // depend on the last update's ratio.
-                                  dof.exposureAdjustment = targetValue;
+                                  tonemapping.exposureAdjustment = targetValue;
                                   Go.removeTween(t);
                               });
 
