@@ -25,14 +25,14 @@ public class AudioClipPlayEvent : MonoBehaviour {
     }
 
     public void PlayClipMulti(AnimationEvent evnt) {
-        var num = evnt.intParameter;
+        var clipNum = evnt.intParameter;
         // The source index comes from the string parameter. An empty one means source 0, and
         // non-numeric text throws.
         var sourceNum = string.IsNullOrEmpty(evnt.stringParameter) ? 0 : Convert.ToInt32(evnt.stringParameter);
 
-        if (num >= 0 && num < clips.Length) {
+        if (clipNum >= 0 && clipNum < clips.Length) {
             if (sourceNum >= 0 && sourceNum < multiSources.Length) {
-                multiSources[sourceNum].clip = clips[num];
+                multiSources[sourceNum].clip = clips[clipNum];
                 multiSources[sourceNum].Play();
             }
             else {
@@ -40,7 +40,7 @@ public class AudioClipPlayEvent : MonoBehaviour {
             }
         }
         else {
-            Debug.LogErrorFormat(gameObject, "Clip {0} is not in array", num);
+            Debug.LogErrorFormat(gameObject, "Clip {0} is not in array", clipNum);
         }
     }
 
